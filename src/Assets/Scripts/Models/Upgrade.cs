@@ -1,0 +1,16 @@
+using Assets.Scripts.Database.SaveGame;
+using Assets.Scripts.Enums;
+
+namespace Assets.Scripts.Models
+{
+    public class Upgrade: IModel
+    {
+        public Upgrade()
+        {
+        }
+
+        public int? ID { get; set; }
+        public string UpgradeID { get; set; }
+        public int Level { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Views.Mobile
+{
+    public class SpecialSizeFitter : MonoBehaviour
+    {
+        public RectTransform target;
+        public RectOffset extraPadding;
+        public bool autoCalculatePadding = true;
+
+        private void Update() {
+            var self = (RectTransform)transform;
+            var targetSize = target.sizeDelta;
+            var cachedSize = self.sizeDelta;
+            var cachedX = cachedSize.x - targetSize.x;
+            var margin = cachedX / 2;
+
+            cachedSize.y = targetSize.y;
+            if (autoCalculatePadding) {
+                cachedSize.y += margin * 2;
+            }
+
+            self.sizeDelta = cachedSize;
+        }
+    }
+}

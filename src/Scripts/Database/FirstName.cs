@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Database
+{
+    public class FirstName
+    {
+        public string Name { get; private set; }
+
+        public FirstName()
+        {
+        }
+    }
+}

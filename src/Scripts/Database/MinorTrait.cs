@@ -1,0 +1,26 @@
+using SQLite4Unity3d;
+using Assets.Scripts.Database;
+using Assets.Scripts.Models;
+using Assets.Scripts.Helpers;
+
+namespace Assets.Scripts.Database
+{
+    public class MinorTrait
+    {
+        public MinorTrait()
+        {
+        }
+
+        public MinorTrait(string text)
+        {
+            this.Text = text;
+        }
+
+        [PrimaryKey, AutoIncrement, Unique]
+        public int ID { get; private set; }
+
+        public string Text { get; private set; }
+
+
+    }
+}
