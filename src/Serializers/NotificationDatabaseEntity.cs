@@ -1,4 +1,4 @@
-using SQLite4Unity3d;
+using SQLite;
 using System;
 
 namespace Assets.Scripts.Database.SaveGame.Serializers {

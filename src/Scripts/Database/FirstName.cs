@@ -2,7 +2,7 @@ namespace Assets.Scripts.Database
 {
     public class FirstName
     {
-        public string Name { get; private set; }
+        public string Name { get; set; }
 
         public FirstName()
         {

@@ -8,8 +8,8 @@ namespace Assets.Scripts.Database
 		{
 		}
 
-        public string Title { get; private set; }
-        public string Body { get; private set; }
-        public string Type { get; private set; }
+        public string Title { get; set; }
+        public string Body { get; set; }
+        public string Type { get; set; }
 	}
 }

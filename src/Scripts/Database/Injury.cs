@@ -1,5 +1,5 @@
 using Assets.Scripts.Models;
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database
 {
@@ -10,15 +10,15 @@ namespace Assets.Scripts.Database
         }
 
         [PrimaryKey, AutoIncrement, Unique, NotNull]
-        public int ID { get; private set; }
+        public int ID { get; set; }
 
         [Unique, NotNull]
-        public string Name { get; private set; }
+        public string Name { get; set; }
 
         [NotNull]
         public int Length { get; set; }
 
         [NotNull]
-        public int MatchInjury { get; private set; }
+        public int MatchInjury { get; set; }
     }
 }

@@ -2,7 +2,7 @@ namespace Assets.Scripts.Database
 {
     public class LastName
     {
-        public string Name { get; private set; }
+        public string Name { get; set; }
 
         public LastName()
         {

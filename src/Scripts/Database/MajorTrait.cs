@@ -1,4 +1,4 @@
-using SQLite4Unity3d;
+using SQLite;
 using UnityEngine;
 
 namespace Assets.Scripts.Database
@@ -17,15 +17,15 @@ namespace Assets.Scripts.Database
         }
 
         [PrimaryKey, AutoIncrement, Unique]
-        public int ID { get; private set; }
+        public int ID { get; set; }
 
-        public string Name { get; private set; }
+        public string Name { get; set; }
 
-        public string Description { get; private set; }
+        public string Description { get; set; }
 
-        public string IconName { get; private set; }
+        public string IconName { get; set; }
 
-        public string AssociatedStat { get; private set; }
+        public string AssociatedStat { get; set; }
 
         public int AssociatedStatMinValue { get; set; }
 

@@ -1,4 +1,4 @@
-using SQLite4Unity3d;
+using SQLite;
 using Assets.Scripts.Database;
 using Assets.Scripts.Models;
 using Assets.Scripts.Helpers;
@@ -17,9 +17,9 @@ namespace Assets.Scripts.Database
         }
 
         [PrimaryKey, AutoIncrement, Unique]
-        public int ID { get; private set; }
+        public int ID { get; set; }
 
-        public string Text { get; private set; }
+        public string Text { get; set; }
 
 
     }

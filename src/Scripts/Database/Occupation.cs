@@ -1,4 +1,4 @@
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database
 {
@@ -7,9 +7,9 @@ namespace Assets.Scripts.Database
         public Occupation() { }
 
         [PrimaryKey, AutoIncrement, Unique]
-        public int ID { get; private set; }
+        public int ID { get; set; }
 
         [Unique]
-        public string Name { get; private set; }
+        public string Name { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using SQLite4Unity3d;
+using SQLite;
 using Assets.Scripts.Models;
 using UnityEngine;
 

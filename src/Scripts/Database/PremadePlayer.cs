@@ -1,4 +1,4 @@
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database
 {
@@ -9,20 +9,20 @@ namespace Assets.Scripts.Database
         }
 
         [PrimaryKey, AutoIncrement, Unique]
-        public int ID { get; private set; }
+        public int ID { get; set; }
 
-        public string FirstName { get; private set; }
+        public string FirstName { get; set; }
 
-        public string LastName { get; private set; }
+        public string LastName { get; set; }
 
-        public int Template { get; private set; }
+        public int Template { get; set; }
 
-        public string Occupation { get; private set; }
+        public string Occupation { get; set; }
 
-        public int Age { get; private set; }
+        public int Age { get; set; }
 
-        public string Nickname { get; private set; }
+        public string Nickname { get; set; }
 
-        public int TeamID { get; private set; }
+        public int TeamID { get; set; }
     }
 }

@@ -2,7 +2,6 @@ using Assets.Scripts.ContentGeneration;
 using Assets.Scripts.Database;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
-using Assets.Scripts.Sessions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

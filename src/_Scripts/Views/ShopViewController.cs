@@ -1,6 +1,5 @@
 using System;
 using Assets.Scripts.Database.SaveGame;
-using Assets.Scripts.Login;
 using UnityEngine;
 using UnityEngine.Events;
 using Assets.Scripts.Events;

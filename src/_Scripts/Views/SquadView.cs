@@ -1,6 +1,5 @@
 using Assets.Scripts.Models;
 using Assets.Scripts.ViewComponents.Common;
-using Assets.Scripts.ViewComponents.SquadManagement;
 using Assets.Scripts.ViewComponents;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,7 @@
-using Assets.Scripts.Api;
 using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.ViewComponents.Common;
-using Assets.Scripts.Game.Login;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -20,6 +18,7 @@ namespace Assets.Scripts.Views {
             View.training.onClick.AddListener(HandleTrainingClicked);
             View.training.gameObject.SetActive(team.IsUserTeam);
             View.fixtures.onClick.AddListener(HandleFixturesClicked);
+            View.infoButton.onClick.AddListener(HandleInfoClicked);
 
             foreach (var player in team.Players) {
                 Player currentPlayer = player;

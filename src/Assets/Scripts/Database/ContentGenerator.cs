@@ -1,7 +1,7 @@
 using Assets.Scripts.Database;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
-using SQLite4Unity3d;
+using SQLite;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;

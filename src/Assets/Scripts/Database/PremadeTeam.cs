@@ -1,4 +1,4 @@
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database
 {
@@ -9,8 +9,8 @@ namespace Assets.Scripts.Database
         }
 
         [PrimaryKey, AutoIncrement, Unique]
-        public int ID { get; private set; }
+        public int ID { get; set; }
 
-        public string Name { get; private set; }
+        public string Name { get; set; }
     }
 }

@@ -6,7 +6,6 @@ using Assets.Scripts.Models.Calendar.Events;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
 
 namespace Assets.Scripts.Events
 {

@@ -5,16 +5,13 @@ using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Calendar;
 using Assets.Scripts.Models.Calendar.Events;
-using Assets.Scripts.Models.Calendar.Events.Fixtures;
 using Assets.Scripts.Models.Competition;
 using Assets.Scripts.Models.Match;
 using Assets.Scripts.Models.Match.Observers;
 using Assets.Scripts.Models.Notifications;
-using Assets.Scripts.Models.Stats;
 using Assets.Scripts.Models.Suggesters;
 using Assets.Scripts.Models.Suggestors;
 using Assets.Scripts.Models.Training;
-using Assets.Scripts.Models.Transfers;
 using Assets.Scripts.Notifications;
 using Assets.Scripts.Views;
 using Assets.Scripts.Views.Mobile;
@@ -23,7 +20,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
-using UnityEngine.SceneManagement;
 
 namespace Assets.Scripts.Flows
 {

@@ -1,16 +1,12 @@
 using Assets.Scripts.Config;
 using Assets.Scripts.Database;
 using Assets.Scripts.Database.SaveGame;
-using Assets.Scripts.Extensions;
 using Assets.Scripts.Helpers;
-using Assets.Scripts.Messages;
-using Assets.Scripts.Models.Demos;
 using Assets.Scripts.Views;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Assets.Scripts.Flows
 {

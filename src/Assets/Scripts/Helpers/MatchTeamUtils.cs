@@ -7,7 +7,7 @@ namespace Assets.Scripts.Helpers
 {
     public static class MatchTeamUtils
     {
-	    public static Player[] GetBestPlayers(Player[] players, int amount = 8)
+	    public static Player[] GetBestPlayers(this Player[] players, int amount = 8)
         {
             var input = new List<Player>(players);
             var output = new List<Player>();
@@ -25,7 +25,7 @@ namespace Assets.Scripts.Helpers
             return output.ToArray();
         }
 
-        public static Models.Match.MatchPlayer GetBestPlayer(Models.Match.MatchPlayer[] players, string[] stats)
+        public static Models.Match.MatchPlayer GetBestPlayer(Models.Match.MatchPlayer[] players, params string[] stats)
         {
             float bestStat = -1f;
             Models.Match.MatchPlayer best = null;
@@ -52,7 +52,7 @@ namespace Assets.Scripts.Helpers
             return best;
         }
 
-        public static Player GetBestPlayer(Player[] players)
+        public static Player GetBestPlayer(this Player[] players)
         {
             float bestStat = -1f;
             Player best = null;

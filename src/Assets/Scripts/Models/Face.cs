@@ -1,4 +1,3 @@
-using Assets.Scripts.Connectors;
 using UnityEngine;
 
 namespace Assets.Scripts.Models

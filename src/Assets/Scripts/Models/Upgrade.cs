@@ -1,5 +1,4 @@
 using Assets.Scripts.Database.SaveGame;
-using Assets.Scripts.Enums;
 
 namespace Assets.Scripts.Models
 {

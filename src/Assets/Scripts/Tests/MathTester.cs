@@ -1,5 +1,4 @@
 using Assets.Scripts.Database;
-using Assets.Scripts.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Helpers;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Helpers;
-using Assets.Scripts.Utilities;
 using Assets.Scripts.ViewComponents;
 
 namespace Assets.Scripts.ViewComponents

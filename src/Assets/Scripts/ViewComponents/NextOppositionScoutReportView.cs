@@ -35,7 +35,7 @@ namespace Assets.Scripts.ViewComponents
 
 			gameObject.SetActive(true);
 			SaveGameData sgd = GenericSingleton<SaveGameData>.Instance;
-			Calendar calendar = sgd.Calendar;
+			Models.Calendar.Calendar calendar = sgd.Calendar;
 			Team oppositionTeam = fixture.GetUserOppositionTeam();
 			Division division = oppositionTeam.Division;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Builders;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using System.Collections.Generic;

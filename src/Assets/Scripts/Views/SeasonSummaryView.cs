@@ -12,8 +12,6 @@ using Assets.Scripts.Config;
 using Assets.Scripts.Views;
 using Assets.Scripts.ViewComponents.Common;
 using Assets.Scripts.Database;
-using Notifications.Behaviour;
-using Notifications;
 using System.Linq;
 using Assets.Scripts.ViewComponents.LeagueTable;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Builders;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -108,7 +108,7 @@ namespace Assets.Scripts.Views
 
             foreach (var playerSlot in playerSlots)
             {
-                Destroy(playerSlot.gameObject);
+                UnityEngine.Object.Destroy(playerSlot.gameObject);
             }
 
             playerSlots.Clear();
@@ -117,7 +117,7 @@ namespace Assets.Scripts.Views
 
             foreach (var kp in team.AllPlayers)
             {
-                var playerSlot = Instantiate(View.playerSlotPrefab);
+                var playerSlot = UnityEngine.Object.Instantiate(View.playerSlotPrefab);
                 playerSlot.transform.SetParent(View.playerSlotParent, false);
                 playerSlots.Add(playerSlot);
 

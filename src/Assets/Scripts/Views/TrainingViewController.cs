@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.ViewComponents.Training;
-using Assets.Scripts.Managers;
-using Assets.Scripts.ViewComponents.TitleScreen;
 using Assets.Scripts.Config;
 
 namespace Assets.Scripts.Views

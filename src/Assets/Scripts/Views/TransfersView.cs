@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.ViewComponents;
 using Assets.Scripts.ViewComponents.Recruitment;
-using Assets.Scripts.Controllers;
 
 namespace Assets.Scripts.Views
 {

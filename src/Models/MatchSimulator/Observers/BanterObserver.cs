@@ -17,15 +17,15 @@ namespace Assets.Scripts.Models.Match.Observers
                 return;
 
             float increment = UnityEngine.Random.Range(5f, 15f);
-            if (primaryPlayer.Position == Database.Position.Goalkeeper)
+            if (primaryPlayer.Position == Position.Goalkeeper)
                 increment += 15f;
             primaryPlayer.BanterLevel += increment;
         }
 
         public override void HandleMatchTick(int currentMatchTime)
         {
-            MatchPlayer enemyGoalkeeper = match.AwayTeam.PlayersOnField.FirstOrDefault(x => x.Position == Database.Position.Goalkeeper);
-            MatchPlayer goalkeeper = match.HomeTeam.PlayersOnField.FirstOrDefault(x => x.Position == Database.Position.Goalkeeper);
+            MatchPlayer enemyGoalkeeper = match.AwayTeam.PlayersOnField.FirstOrDefault(x => x.Position == Position.Goalkeeper);
+            MatchPlayer goalkeeper = match.HomeTeam.PlayersOnField.FirstOrDefault(x => x.Position == Position.Goalkeeper);
 
             if(goalkeeper != null)  
                 goalkeeper.BanterLevel += UnityEngine.Random.Range(.05f, .015f);

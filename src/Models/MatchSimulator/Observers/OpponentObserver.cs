@@ -4,7 +4,6 @@ using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models.Match.Events;
 using Assets.Scripts.Models.Suggesters;
-using Assets.Scripts.UI.Panels.MatchHighlight;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -131,7 +130,7 @@ namespace Assets.Scripts.Models.Match.Observers
         {
             var evtSub = new MatchEvent(
                 "sub",
-                playerOn: argsArgs.ComingOn,
+                primaryPlayer: argsArgs.ComingOn,
                 args: argsArgs);
 
             match.ScheduleEvent(evtSub, (int)match.MatchSecondsPassed);
@@ -159,7 +158,7 @@ namespace Assets.Scripts.Models.Match.Observers
 
         private void FireBanter(int banterLevel, MatchPlayer matchPlayer)
         {
-            match.SetNextEvent(new MatchEvent("banter", playerOn: matchPlayer, args: banterLevel));
+            match.SetNextEvent(new MatchEvent("banter", primaryPlayer: matchPlayer, args: banterLevel));
         }
     }
 }

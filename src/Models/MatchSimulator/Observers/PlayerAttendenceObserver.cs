@@ -4,9 +4,7 @@ using Assets.Scripts.Config;
 using Assets.Scripts.Database;
 using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Helpers;
-using Assets.Scripts.Managers;
 using Assets.Scripts.Models.Match.Events;
-using Assets.Scripts.Models.MatchSimulator;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.Match.Observers

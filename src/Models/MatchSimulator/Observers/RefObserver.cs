@@ -184,7 +184,7 @@ namespace Assets.Scripts.Models.Match.Observers
 
         private void SendEvent(string eventType, MatchPlayer player, MatchEvent parentEvt, string decisionText = "")
         {
-            MatchEvent mtchEvt = new MatchEvent(eventType, player, parentEvt: parentEvt, args: decisionText);
+            MatchEvent mtchEvt = new MatchEvent(eventType, player, parentEvent: parentEvt, args: decisionText);
             match.SetNextEvent(mtchEvt);
 
             Analytics.CustomEvent("user-ref-decision", new Dictionary<string, object>{

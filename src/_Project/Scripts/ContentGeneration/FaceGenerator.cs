@@ -1,4 +1,3 @@
-using Assets.Scripts.Data;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using System;

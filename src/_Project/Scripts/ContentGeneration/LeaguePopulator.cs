@@ -1,7 +1,6 @@
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Competition;
-using Assets.Scripts.Sessions;
 using System;
 using System.Linq;
 using UnityEngine;

@@ -15,7 +15,7 @@ namespace Assets.Scripts.Database.SaveGame
     using Assets.Scripts.Models.Training;
     using Assets.Scripts.Notifications;
 
-    using SQLite4Unity3d;
+    using SQLite;
 
     public class SaveGameData : GenericSingleton<SaveGameData>
     {
@@ -277,7 +277,7 @@ namespace Assets.Scripts.Database.SaveGame
                 c => c.CompetitionID,
                 (f, d) =>
                     {
-                        if (f.CompetitionType == CompetitionType.League) { d.AddFixture(f); }
+                        if (f.CompetitionType == MatchType.League) { d.AddFixture(f); }
                     });
 
             this.Link<User, UserDatabaseEntity, Player>(

@@ -1,4 +1,5 @@
 using Assets.Scripts.Database;
+using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models.Calendar.Events;
 using Assets.Scripts.Notifications;

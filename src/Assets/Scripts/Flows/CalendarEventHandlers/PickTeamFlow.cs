@@ -4,14 +4,11 @@ using Assets.Scripts.Models;
 using Assets.Scripts.Models.Calendar;
 using Assets.Scripts.Models.Calendar.Events;
 using Assets.Scripts.Notifications;
-using Assets.Scripts.TextMessages;
 using Assets.Scripts.Views;
 using Assets.Scripts.Views.Mobile;
-using Assets.Scripts.Views.Popups;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Assets.Scripts.Flows.CalendarEventHandlers
 {

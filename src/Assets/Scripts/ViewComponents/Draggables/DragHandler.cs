@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using Assets.Scripts.ViewComponents.Draggables;
 using Assets.Scripts.ViewComponents.Draggables.Impl;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using Assets.Scripts.Config;
+using Assets.Scripts.Models;
 using Assets.Scripts.Models.Competition;
 using Assets.Scripts.Models.Match;
 using Assets.Scripts.ViewComponents.LeagueTable;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Game.Club;
 using UnityEngine;
 using UnityEngine.UI;
 

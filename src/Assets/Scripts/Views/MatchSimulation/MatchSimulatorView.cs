@@ -1,6 +1,5 @@
 using Assets.Scripts.ViewComponents.MatchComponents;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Assets.Scripts.Views
 {

@@ -3,7 +3,6 @@ using Assets.Scripts.ContentGeneration;
 using Assets.Scripts.Database;
 using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Events;
-using Assets.Scripts.Events.Values;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Competition;
@@ -16,11 +15,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using SQLite4Unity3d;
+using SQLite;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Analytics;
-using Assets.Scripts.ContentGeneration.TeamNames;
 
 namespace Assets.Scripts.Flows
 {

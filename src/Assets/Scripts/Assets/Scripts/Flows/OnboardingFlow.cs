@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Assets.Scripts.Models;
 using Assets.Scripts.Views;
-using Assets.Scripts.Events.Values;
 using Assets.Scripts.Models.Match;
 using Assets.Scripts.Config;
 using Assets.Scripts.ContentGeneration;
@@ -12,7 +11,6 @@ using Assets.Scripts.Database;
 using System.Linq;
 using Assets.Scripts.Database.SaveGame;
 using UnityEngine.Analytics;
-using Assets.Scripts.ContentGeneration.TeamNames;
 
 namespace Assets.Scripts.Flows
 {

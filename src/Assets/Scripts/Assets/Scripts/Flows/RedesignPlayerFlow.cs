@@ -2,7 +2,6 @@ using System;
 
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Events;
-using Assets.Scripts.Events.Values;
 using Assets.Scripts.Database;
 using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Models;

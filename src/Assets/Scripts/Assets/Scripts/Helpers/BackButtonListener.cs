@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Views;
 using Assets.Scripts.Events;
-using Assets.Scripts.Events.Values;
 using Assets.Scripts.Database;
 using Assets.Scripts.Database.SaveGame;
 using System;

@@ -1,5 +1,5 @@
 using Assets.Scripts.Models.Calendar;
-using SQLite4Unity3d;
+using SQLite;
 using System;
 
 namespace Assets.Scripts.Database.SaveGame.Serializers

@@ -1,6 +1,6 @@
 using Assets.Scripts.Database.SaveGame.Serializers;
 using Assets.Scripts.Models.Competition;
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database.SaveGame.Serializers
 {

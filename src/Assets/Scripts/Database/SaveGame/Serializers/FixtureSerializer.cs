@@ -1,6 +1,6 @@
 using Assets.Scripts.Config;
 using Assets.Scripts.Models.Calendar.Events;
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database.SaveGame.Serializers
 {

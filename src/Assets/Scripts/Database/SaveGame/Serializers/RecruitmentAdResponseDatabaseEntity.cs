@@ -1,6 +1,6 @@
 using Assets.Scripts.Database.SaveGame;
 using System;
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database.SaveGame.Serializers
 {

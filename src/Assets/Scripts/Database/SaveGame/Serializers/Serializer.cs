@@ -1,4 +1,4 @@
-using SQLite4Unity3d;
+using SQLite;
 using System;
 using System.Collections.Generic;
 using System.Linq;

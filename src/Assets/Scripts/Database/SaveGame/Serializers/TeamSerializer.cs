@@ -1,7 +1,7 @@
 using Assets.Scripts.Database.SaveGame.Serializers;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database.SaveGame.Serializers
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Models;
 using Assets.Scripts.Helpers;
-using SQLite4Unity3d;
+using SQLite;
 
 namespace Assets.Scripts.Database.SaveGame.Serializers
 {

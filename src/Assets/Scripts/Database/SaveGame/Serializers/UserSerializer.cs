@@ -1,7 +1,7 @@
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Notifications;
-using SQLite4Unity3d;
+using SQLite;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,9 +1,7 @@
 using Assets.Scripts.Config;
 using Assets.Scripts.Helpers;
-using Assets.Scripts.Models.Match.Actions;
 using Assets.Scripts.Models.Match.Events;
 using Assets.Scripts.Models.Match.Observers;
-using Assets.Scripts.UI.Screens;
 using Match;
 
 namespace Assets.Scripts.Models.Match

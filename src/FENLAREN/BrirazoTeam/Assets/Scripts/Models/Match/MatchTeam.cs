@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Assets.Scripts.UI;
 using Assets.Scripts.Helpers;
 
 namespace Assets.Scripts.Models.Match
@@ -13,7 +12,7 @@ namespace Assets.Scripts.Models.Match
 		public const float MAX_BANTER = 100;
 		public const int MAX_MATCH_POINTS = 5;
 
-        public MatchTeam(Team team, IList<Player> selectedPlayers, Color color)
+        public MatchTeam(Team team, IList<Player> selectedPlayers, Color color = default(Color))
         {
             Team = team;
             MatchRecord = new Dictionary<string, int>();

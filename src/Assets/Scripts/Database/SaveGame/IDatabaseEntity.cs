@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Database.SaveGame
+{
+	public interface IDatabaseEntity
+	{
+		int? ID { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Config
+{
+	public enum MatchType
+	{
+		League,
+		Cup,
+		Friendly,
+		Final
+	}
+}

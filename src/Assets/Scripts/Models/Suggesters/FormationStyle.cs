@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Models.Suggesters
+{
+    public enum FormationStyle
+    {
+        Balanced,
+        Attacking,
+        Defensive
+    }
+}

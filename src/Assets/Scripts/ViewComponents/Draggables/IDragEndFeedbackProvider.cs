@@ -1,0 +1,5 @@
+namespace Assets.Scripts.ViewComponents.Draggables {
+    public interface IDragEndFeedbackProvider {
+        void OnDragEnd(Draggable draggable);
+    }
+}

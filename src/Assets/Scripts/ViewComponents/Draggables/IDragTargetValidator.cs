@@ -1,0 +1,5 @@
+namespace Assets.Scripts.ViewComponents.Draggables {
+    public interface IDragTargetValidator {
+        bool CanAccept(DragTarget target, Draggable draggable);
+    }
+}

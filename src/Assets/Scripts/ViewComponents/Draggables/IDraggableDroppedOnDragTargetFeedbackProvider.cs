@@ -1,0 +1,5 @@
+namespace Assets.Scripts.ViewComponents.Draggables {
+    public interface IDraggableDroppedOnDragTargetFeedbackProvider {
+        void OnDraggableDroppedOnDragTarget(Draggable draggable, DragTarget dragTarget, bool accepted);
+    }
+}

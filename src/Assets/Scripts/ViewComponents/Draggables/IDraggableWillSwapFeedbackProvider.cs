@@ -1,0 +1,5 @@
+namespace Assets.Scripts.ViewComponents.Draggables {
+    public interface IDraggableWillSwapFeedbackProvider {
+        void OnDraggableWillSwap(Draggable draggable, Draggable swapFor);
+    }
+}

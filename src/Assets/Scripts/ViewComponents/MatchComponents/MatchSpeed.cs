@@ -1,0 +1,9 @@
+namespace Assets.Scripts.ViewComponents.MatchComponents
+{
+    public enum MatchSpeed
+    {
+        Stop,
+        Normal,
+        Fast
+    }
+}

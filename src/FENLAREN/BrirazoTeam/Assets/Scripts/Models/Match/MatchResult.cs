@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Models.Match
+{
+    public enum MatchResult
+    {
+        HomeWin,
+        AwayWin,
+        Draw
+    }
+}

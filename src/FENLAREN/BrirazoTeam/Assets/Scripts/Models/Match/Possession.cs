@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Models.Match
+{
+    public enum Possession
+    {
+        Home,
+        Away,
+        Loose
+    }
+}

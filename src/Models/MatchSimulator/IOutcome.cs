@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Models.Match
+{
+    public interface IOutcome
+    {
+        int Max { get; }
+    }
+}

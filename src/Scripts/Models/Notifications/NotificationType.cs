@@ -1,0 +1,12 @@
+namespace Assets.Scripts.Notifications
+{
+    public enum NotificationType
+    {
+        Info,
+        Injury,
+        Banter,
+        Brand,
+        MatchReport,
+        Player
+    }
+}

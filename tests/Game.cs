@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using SQLite;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The game started through the README's start command (the player), driven as a person would.</summary>
+	public sealed class Game : IDisposable
+	{
+		private readonly Process process;
+		private readonly StringBuilder errors = new StringBuilder();
+		private readonly Task errorReader;
+
+		public Game(string dataDir = null, string scene = null)
+		{
+			DataDir = dataDir ?? NewDataDir();
+			var player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
+			var info = new ProcessStartInfo("dotnet")
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false,
+				WorkingDirectory = AppContext.BaseDirectory
+			};
+			foreach (var arg in new[] { "exec", player, "--data", DataDir }.Concat(scene == null ? new string[0] : new[] { "--scene", scene }))
+				info.ArgumentList.Add(arg);
+			process = Process.Start(info);
+			errorReader = Task.Run(() =>
+			{
+				string line;
+				while ((line = process.StandardError.ReadLine()) != null) lock (errors) errors.AppendLine(line);
+			});
+			Screen = ReadScreen();
+		}
+
+		public string DataDir { get; private set; }
+
+		/// <summary>The last screen the player printed (with anything printed before it).</summary>
+		public string Screen { get; private set; }
+
+		public string Errors { get { lock (errors) return errors.ToString(); } }
+
+		public static string NewDataDir()
+		{
+			var dir = Path.Combine(Path.GetTempPath(), "soccer-tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		public string Do(string command)
+		{
+			process.StandardInput.WriteLine(command);
+			process.StandardInput.Flush();
+			return Screen = ReadScreen();
+		}
+
+		/// <summary>Runs commands in turn and returns the last screen.</summary>
+		public string Do(params string[] commands)
+		{
+			foreach (var c in commands) Do(c);
+			return Screen;
+		}
+
+		public bool Shows(string text) { return Screen.Contains(text); }
+
+		/// <summary>The save game the game wrote, to read its tables.</summary>
+		public SQLiteConnection Save() { return new SQLiteConnection(Path.Combine(DataDir, "SaveGame.db"), SQLiteOpenFlags.ReadOnly); }
+
+		private string ReadScreen()
+		{
+			var text = new StringBuilder();
+			while (true)
+			{
+				var c = process.StandardOutput.Read();
+				if (c < 0) throw new Exception("The player ended:\n" + text + "\n" + Errors);
+				text.Append((char)c);
+				if (c == ' ' && text.Length >= 2 && text[text.Length - 2] == '>' && (text.Length == 2 || text[text.Length - 3] == '\n')) break;
+			}
+			return text.ToString(0, text.Length - 2);
+		}
+
+		/// <summary>Quits; fails the test when the game logged an exception.</summary>
+		public void Dispose()
+		{
+			if (!process.HasExited)
+			{
+				process.StandardInput.WriteLine("quit");
+				process.StandardInput.Close();
+				if (!process.WaitForExit(20000)) process.Kill();
+			}
+			errorReader.Wait(5000);
+			Assert.DoesNotContain("Exception:", Errors);
+		}
+	}
+}
