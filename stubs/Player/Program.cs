@@ -43,7 +43,8 @@ public static class Program
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
 			try { Run(line.Trim()); }
-			catch (Exception e) { Console.WriteLine("! " + (e is TargetInvocationException ? e.InnerException : e).Message); Debug.LogException(e); }
+			catch (CommandError e) { Console.WriteLine("! " + e.Message); }
+			catch (Exception e) { Console.WriteLine("! " + e.Message); Debug.LogException(e); }
 			Print();
 		}
 	}
@@ -79,7 +80,7 @@ public static class Program
 				foreach (var h in from.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
 				break;
 			case "key":
-				if (rest != "escape") throw new Exception("Only `key escape` is known");
+				if (rest != "escape") throw new CommandError("Only `key escape` is known");
 				Host.PressKey(KeyCode.Escape);
 				break;
 			case "wait":
@@ -89,7 +90,7 @@ public static class Program
 			case "screen":
 				return;
 			default:
-				throw new Exception("Unknown command: " + command);
+				throw new CommandError("Unknown command: " + command);
 		}
 		Settle(SettleSeconds);
 	}
@@ -129,7 +130,7 @@ public static class Program
 		var n = numbered ? int.Parse(words[words.Length - 1]) : 1;
 		var name = numbered ? string.Join(" ", words.Take(words.Length - 1)) : spec.Trim();
 		var found = Views().SelectMany(v => Descendants(v)).Where(go => go.name == name && accepts(go)).ToList();
-		if (found.Count < n) throw new Exception("No active " + name + (n > 1 ? " number " + n : string.Empty) + " on the screen");
+		if (found.Count < n) throw new CommandError("No active " + name + (n > 1 ? " number " + n : string.Empty) + " on the screen");
 		return found[n - 1];
 	}
 
@@ -161,9 +162,9 @@ public static class Program
 		var text = go.GetComponents<Text>().FirstOrDefault();
 		var input = go.GetComponents<InputField>().FirstOrDefault();
 		var toggle = go.GetComponents<Toggle>().FirstOrDefault();
+		var label = button == null && input == null ? null : text ?? go.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).SelectMany(c => c.gameObject.GetComponents<Text>()).FirstOrDefault();
 		if (button != null)
 		{
-			var label = text ?? go.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).SelectMany(c => c.gameObject.GetComponents<Text>()).FirstOrDefault();
 			own.Add(indent + "[" + go.name + "]" + (label != null && label.text != string.Empty ? " " + Flat(label.text, indent) : string.Empty) + (button.interactable ? string.Empty : " (disabled)") + "\n");
 		}
 		else if (input != null) own.Add(indent + go.name + ": [" + input.text + "]" + (input.interactable ? string.Empty : " (disabled)") + "\n");
@@ -173,12 +174,21 @@ public static class Program
 		foreach (Transform child in go.transform)
 		{
 			if (!child.gameObject.activeSelf) continue;
-			if (button != null && child.gameObject.GetComponents<Text>().Any() && child.childCount == 0) continue;
+			if (label != null && label.gameObject == child.gameObject) continue;
 			children.AddRange(Render(child.gameObject, depth + 1));
 		}
+		var leaves = go.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.gameObject).ToList();
+		var texts = leaves.SelectMany(c => c.GetComponents<Text>()).Select(t => t.text).Where(t => t != string.Empty).ToList();
+		if (own.Count == 0 && depth > 0 && texts.Count > 1 && leaves.All(c => c.transform.childCount == 0 && !c.GetComponents<Selectable>().Any()))
+			return new List<string> { indent + go.name + ": " + Flat(string.Join(" | ", texts), indent) + "\n" };
 		if (own.Count == 0 && children.Count > 0 && depth > 0) own.Add(indent + go.name + "\n");
 		own.AddRange(children);
 		return own;
+	}
+
+	private class CommandError : Exception
+	{
+		public CommandError(string message) : base(message) { }
 	}
 
 	private static string Flat(string text, string indent)

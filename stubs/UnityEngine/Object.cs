@@ -150,6 +150,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool isAsset;
 		internal bool isBlank;
+		internal bool described;
 		internal bool activeSelfValue = true;
 		internal long order;
 
@@ -199,7 +200,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			var found = components.FirstOrDefault(c => type.IsInstanceOfType(c));
-			if (found == null && isBlank && Host.CanAdd(type)) found = AddComponent(type);
+			if (found == null && isBlank && !described && Host.CanAdd(type)) found = AddComponent(type);
 			return found;
 		}
 
@@ -208,7 +209,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-			if (found == null && isBlank && Host.CanAdd(typeof(T))) found = GetComponent<T>();
+			if (found == null && isBlank && !described && Host.CanAdd(typeof(T))) found = GetComponent<T>();
 			return found;
 		}
 

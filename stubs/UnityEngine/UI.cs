@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
@@ -21,7 +23,8 @@ namespace UnityEngine.Events
 		{
 			var c = target.GetComponents<Component>().First(x => x.GetType().Name == component);
 			var m = c.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length <= args.Length);
-			m.Invoke(c, args.Take(m.GetParameters().Length).ToArray());
+			try { m.Invoke(c, args.Take(m.GetParameters().Length).ToArray()); }
+			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		}
 	}
 
@@ -142,7 +145,9 @@ namespace UnityEngine.UI
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 		[SerializeField] private string m_Text = string.Empty;
 		[SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+		[SerializeField] private Text m_TextComponent;
 		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 
 		public string text
 		{
@@ -152,6 +157,7 @@ namespace UnityEngine.UI
 				value = value ?? string.Empty;
 				if (m_Text == value) return;
 				m_Text = value;
+				if (m_TextComponent != null) m_TextComponent.text = value;
 				Host.Changed();
 				onValueChanged.Invoke(value);
 			}

@@ -16,7 +16,7 @@ namespace Assets.Scripts.Helpers
         }
         public static int GetCurrentLevelBenefit(this UpgradeConfig config)
         {
-            return config.GetBenefitForLevel(Get(config.ID).Level);
+            return config.GetBenefitForLevel(Get(config.ID)?.Level ?? 0);
         }
     }
 }
