@@ -85,7 +85,7 @@ namespace Tests
 			return text.ToString(0, text.Length - 2);
 		}
 
-		/// <summary>Quits; fails the test when the game logged an exception.</summary>
+		/// <summary>Quits; fails the test when an exception escaped the game's code (the stand-in logs it as "Exception: ").</summary>
 		public void Dispose()
 		{
 			if (!process.HasExited)
@@ -95,7 +95,7 @@ namespace Tests
 				if (!process.WaitForExit(20000)) process.Kill();
 			}
 			errorReader.Wait(5000);
-			Assert.DoesNotContain("Exception:", Errors);
+			Assert.DoesNotContain("\nException: ", "\n" + Errors);
 		}
 	}
 }

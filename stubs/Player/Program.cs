@@ -181,7 +181,7 @@ public static class Program
 		var texts = leaves.SelectMany(c => c.GetComponents<Text>()).Select(t => t.text).Where(t => t != string.Empty).ToList();
 		if (own.Count == 0 && depth > 0 && texts.Count > 1 && leaves.All(c => c.transform.childCount == 0 && !c.GetComponents<Selectable>().Any()))
 			return new List<string> { indent + go.name + ": " + Flat(string.Join(" | ", texts), indent) + "\n" };
-		if (own.Count == 0 && children.Count > 0 && depth > 0) own.Add(indent + go.name + "\n");
+		if (own.Count == 0 && (children.Count > 0 || go.GetComponents<IDropHandler>().Any()) && depth > 0) own.Add(indent + go.name + "\n");
 		own.AddRange(children);
 		return own;
 	}
