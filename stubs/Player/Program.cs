@@ -15,7 +15,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	private const float SettleSeconds = 3f;
+	private const float SettleSeconds = 5f;
 	private const float MaxSettleSeconds = 600f;
 
 	public static void Main(string[] args)

@@ -230,5 +230,27 @@ namespace UnityEngine.UI.Extensions
 	{
 		public event Action<int> onPageChange;
 		public int ItemSize { get { return transform.childCount; } }
+		public Button nextButton;
+		public Button prevButton;
+		private int page;
+
+		private void Start()
+		{
+			if (nextButton != null) nextButton.onClick.AddListener(NextScreen);
+			if (prevButton != null) prevButton.onClick.AddListener(PreviousScreen);
+			ChangePage(0);
+		}
+
+		public int CurrentPage() { return page; }
+		public void NextScreen() { ChangePage(page + 1); }
+		public void PreviousScreen() { ChangePage(page - 1); }
+
+		private void ChangePage(int index)
+		{
+			page = Math.Max(Math.Min(index, ItemSize - 1), 0);
+			if (nextButton != null) nextButton.interactable = page < ItemSize - 1;
+			if (prevButton != null) prevButton.interactable = page > 0;
+			if (onPageChange != null) onPageChange(page);
+		}
 	}
 }

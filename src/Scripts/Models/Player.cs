@@ -168,6 +168,7 @@ namespace Assets.Scripts.Models
 
         public void ClearInjuries()
         {
+            injuries.ForEach(i => i.DaysLeft = 0);
             injuries.Clear();
         }
 

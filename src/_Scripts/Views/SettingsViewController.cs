@@ -32,8 +32,8 @@ namespace Assets.Scripts.Views {
             this.soundState = soundState == 0 ? 1 : 0;
             PlayerPrefs.SetInt("sound-state", soundState);
 
-            AudioEventList.ChangeAudioSettings.Dispatch(new SoundSettingsParameters { channel = "BG", volume = soundState });
-            AudioEventList.ChangeAudioSettings.Dispatch(new SoundSettingsParameters { channel = "SFX", volume = soundState });
+            AudioEventList.ChangeAudioSettings.Dispatch(new SoundSettingsParameters { channel = "BG", volume = soundState, enableAudio = soundState == 1 });
+            AudioEventList.ChangeAudioSettings.Dispatch(new SoundSettingsParameters { channel = "SFX", volume = soundState, enableAudio = soundState == 1 });
 
             View.soundImage.sprite = soundState == 1 ? View.soundOn : View.soundOff;
 

@@ -86,10 +86,10 @@ namespace Assets.Scripts.Audio
 		private void ChangeAudioSettingsHandler(SoundSettingsParameters settings)
 		{
 			var channel = settings.channel;
-			EnableAudio(settings.enableAudio, channel);
 
 			if(channelsDictionary.ContainsKey(channel))
 				channelsDictionary[channel].volume = settings.volume;
+			EnableAudio(settings.enableAudio, channel);
 		}
 
 		/// <summary>Turn the audio on and off for an audio channel.</summary>
@@ -113,7 +113,7 @@ namespace Assets.Scripts.Audio
 				}
 			} else
 			{
-				RemoveListeners();
+				AudioEventList.ChangeAudio.Remove(ChangeAudioHandler);
 				if(string.IsNullOrEmpty(channel))
 				{
 					channelsDictionary.Values.ToList().ForEach(x =>

@@ -48,6 +48,7 @@ namespace Assets.Scripts.Flows
             handlers.Add("end-season", new CalendarEventHandlers.EndSeasonFlow());
             this.calendar = save.Calendar;
             this.calendar.OnDayComplete += HandleDayComplete;
+            this.calendar.OnDayProgressed += save.Save;
             this.calendar.CalendarEventHandlers = handlers;
             this.calendarViewController = new CalendarViewController(calendar, userTeam);
             calendarViewController.OnMatchDay += HandleMatchDay;
@@ -207,7 +208,7 @@ namespace Assets.Scripts.Flows
                     save.RecruitmentAds.Delete(recruitmentAd);
                     save.RecruitmentAdResponses.Delete(recruitmentAd.Responses);
                     var playersToDelete = recruitmentAd.Responses
-                        .Where(r => r.Player.Team == null)
+                        .Where(r => r.Player != null && r.Player.Team == null)
                         .Select(r => r.Player);
 
                     save.Players.Delete(playersToDelete);
@@ -223,7 +224,7 @@ namespace Assets.Scripts.Flows
                         advertMessages = GenericSingleton<ContentGenerator>.Instance.GetGameText().Where(x => x.Type == "advert_expired").ToList();
                     }
                     var messsage = CollectionRandomizer.Random(advertMessages);
-                    save.Notifications.AllModels.Add(new Notifications.Notification()
+                    save.Notifications.Add(new Notifications.Notification()
                     {
                         Body = messsage.Body.Replace("ADVERT_TYPE", "Advert"),
                         CreatedDate = System.DateTime.Now,
@@ -240,7 +241,7 @@ namespace Assets.Scripts.Flows
 
                     var messages = GenericSingleton<ContentGenerator>.Instance.GetGameText().Where(x => x.Type == "advert_expiring").ToList();
                     var message = CollectionRandomizer.Random(messages);
-                    save.Notifications.AllModels.Add(new Notifications.Notification()
+                    save.Notifications.Add(new Notifications.Notification()
                     {
                         Body = message.Body,
                         CreatedDate = System.DateTime.Now,

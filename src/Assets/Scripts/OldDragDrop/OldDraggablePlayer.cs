@@ -10,8 +10,7 @@ public class OldDraggablePlayer : MonoBehaviour, IBeginDragHandler, IDragHandler
 
     public CanvasGroup CanvasGroup { get; private set; }
 
-    private OldDragTarget attachedTarget;
-    private Vector3 dragStartPosition;
+    public OldDragTarget AttachedTarget { get; private set; }
 
     void Awake()
     {
@@ -20,21 +19,19 @@ public class OldDraggablePlayer : MonoBehaviour, IBeginDragHandler, IDragHandler
 
     public void NotifyAttached(OldDragTarget target)
     {
-        attachedTarget = target;
+        AttachedTarget = target;
     }
 
     public void NotifyUnattached(OldDragTarget target)
     {
-        if (attachedTarget == target)
+        if (AttachedTarget == target)
         {
-            attachedTarget = null;
+            AttachedTarget = null;
         }
     }
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        dragStartPosition = transform.position;
-
         if (OnDragStart != null)
         {
             OnDragStart(this);
@@ -48,12 +45,6 @@ public class OldDraggablePlayer : MonoBehaviour, IBeginDragHandler, IDragHandler
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        if (attachedTarget == null)
-        {
-            // Not dropped on a target: go back to where the drag started
-            Lerper.LerpTransform(transform, dragStartPosition);
-        }
-
         if (OnDragEnd != null)
         {
             OnDragEnd(this);

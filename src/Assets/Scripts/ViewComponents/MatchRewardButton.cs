@@ -71,6 +71,7 @@ namespace Assets.Scripts.ViewComponents
 
 		private void HandleClicked()
 		{
+			gamesPlayed = PlayerPrefs.GetInt(GAMES_PLAYED_KEY_TODAY, 0);
 			string msg = "Play " + (MATCHES_REQUIRED - gamesPlayed) + " more matches to collect your reward!";
 			if (gamesPlayed >= MATCHES_REQUIRED)
 			{

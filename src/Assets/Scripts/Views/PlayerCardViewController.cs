@@ -59,7 +59,7 @@ namespace Assets.Scripts.Views
             if (SaveGameData.Instance.User != null)
             {
                 var currPlayer = SaveGameData.Instance.User.Player;
-                View.release.gameObject.SetActive(currPlayer != null && currPlayer != player);
+                View.release.gameObject.SetActive(player.Team.Players.Count > 5 && currPlayer != null && currPlayer != player);
             }
             View.close.onClick.AddListener(this.Close);
 

@@ -26,7 +26,7 @@ namespace Assets.Scripts.Views
 
         void Start()
         {
-            players = PlayerCreator.Instance.CreateRandomPlayers(playersToGenerate);
+            players = new List<Player>(PlayerCreator.Instance.CreateRandomTeam(playersToGenerate, "Database").Players);
 
             leftButton.onClick.AddListener(HandleLeftClicked);
             rightButton.onClick.AddListener(HandleRightClicked);

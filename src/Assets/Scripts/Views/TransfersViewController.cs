@@ -6,6 +6,7 @@ using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.ViewComponents.Recruitment;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Assets.Scripts.Views
 {
@@ -21,6 +22,7 @@ namespace Assets.Scripts.Views
             View.newAdvertButton.OnPurchaseRequested += HandleNewAdvertRequested;
             View.scoutPlayerButton.OnPurchaseRequested += HandleScoutRequested;
             View.signPlayerButton.OnPurchaseRequested += HandleSignRequested;
+            View.activeAdvert.GetComponent<Button>().onClick.AddListener(HandleActiveAdvertClicked);
             View.teamNameText.text = save.User.Team.Name;
 
             Refresh();
@@ -64,6 +66,12 @@ namespace Assets.Scripts.Views
                 row.transform.SetParent(View.responseContainer, false);
                 responseRows.Add(row.gameObject);
             }
+        }
+
+        private void HandleActiveAdvertClicked()
+        {
+            var ad = save.RecruitmentAds.AllModels.FirstOrDefault(a => a.DaysLeft > 0);
+            new AdvertResponsesViewController(ad).OnClose += Refresh;
         }
 
         private void HandleNewAdvertRequested()

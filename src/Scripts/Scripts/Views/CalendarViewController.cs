@@ -90,7 +90,7 @@ namespace Assets.Scripts.Views
 	    private void HandlePlayerRewardClicked()
 	    {
             StopAutoCalender();
-            new ShopViewController(ShopViewController.Destination.Upgrades);
+            new PlayerRewardViewController();
         }
 
         private void HandleNotificationsClicked()

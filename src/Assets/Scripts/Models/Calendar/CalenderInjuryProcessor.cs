@@ -37,6 +37,7 @@ namespace Assets.Scripts.Models.Calendar
                     model.DaysLeft = Math.Max(adjustedInjuryLength, 1);
                     model.Name = newInjury.Name;
                     model.PlayerID = selectedPlayer.ID;
+                    GenericSingleton<SaveGameData>.Instance.Injuries.Add(model);
                     selectedPlayer.AddInjury(model);
 
                     //check if is user team that need to send a inbox notification

@@ -29,6 +29,7 @@ namespace Assets.Scripts.ViewComponents.TeamManagement
         {
             button = GetComponent<Button>();
 
+            button.onClick.RemoveListener(ToggleSelected);
             button.onClick.AddListener(ToggleSelected);
 
             Player = player;

@@ -45,6 +45,7 @@ namespace Assets.Scripts.ViewComponents.Training
         {
             trainingSlotModel = trainingSlot;
             upgradeModel = upgrade;
+            slotButton.onClick.RemoveListener(HandleSlotClicked);
             slotButton.onClick.AddListener(HandleSlotClicked);
             removeButton.onClick.AddListener(HandleRemoveButtonClicked);
             Refresh();

@@ -1,0 +1,233 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using SQLite;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>J7-J9, J20, J21: the season from the calendar hub, as a person plays it through the player.</summary>
+	public class SeasonTests
+	{
+		private const string UserPlayers = "from PlayerDatabaseEntity where TeamID = (select TeamID from UserDatabaseEntity)";
+
+		private static string Top(Game game) { return game.Screen.Split('\n').First(l => l.StartsWith("== ")).Substring(3).Replace("(Clone)", ""); }
+
+		private static string Value(Game game, string name) { return Regex.Match(game.Screen, Regex.Escape(name) + ":? (.*)").Groups[1].Value; }
+
+		/// <summary>Plays on as a person would (auto squad, auto formation, each text and popup answered) until the view is on top.</summary>
+		private static void PlayUntil(Game game, string view)
+		{
+			for (var i = 0; i < 600 && Top(game) != view; i++)
+			{
+				switch (Top(game))
+				{
+					case "CalendarView": game.Do("click nextDayButton"); break;
+					case "PlayerPoolView": game.Do("click extraButton", "click confirm"); break;
+					case "MobileView": case "PopupView": game.Do("click confirm"); break;
+					case "TeamManagementView": game.Do("click autoButton", "click confirmButton"); break;
+					case "PreMatchView": game.Do("click nextButton"); break;
+					case "MatchController": game.Do("click speed"); break;
+					case "EndOfMatchView": game.Do("click continueBtn"); break;
+					default: throw new Exception("Unexpected screen:\n" + game.Screen);
+				}
+			}
+			Assert.Equal(view, Top(game));
+		}
+
+		/// <summary>Prepares a saved career as the test needs it (the game is not running).</summary>
+		private static void Edit(string dir, params string[] statements)
+		{
+			using (var db = new SQLiteConnection(Path.Combine(dir, "SaveGame.db")))
+				foreach (var sql in statements) db.Execute(sql);
+		}
+
+		private static T Scalar<T>(string dir, string sql)
+		{
+			using (var db = new SQLiteConnection(Path.Combine(dir, "SaveGame.db"), SQLiteOpenFlags.ReadOnly)) return db.ExecuteScalar<T>(sql);
+		}
+
+		private static string NewCareer(params string[] then)
+		{
+			var dir = Game.NewDataDir();
+			using (var game = new Game(dir)) game.Do(new[] { "click skipOnboarding", "click confirm" }.Concat(then).ToArray());
+			return dir;
+		}
+
+		[Fact]
+		public void NextRunsTheDaysUntilTheSquadIsPickedRestoringEnergyTrainingAndSavingEachDay()
+		{
+			var dir = NewCareer();
+			Edit(dir, "update PlayerDatabaseEntity set Energy = 10 where TeamID = (select TeamID from UserDatabaseEntity)",
+				"update UpgradeDatabaseEntity set Level = 1 where UpgradeID = 'attack-coach'",
+				"update TrainingSlotDatabaseEntity set PlayerID = (select PlayerID from UserDatabaseEntity) where ID = (select min(ID) from TrainingSlotDatabaseEntity where Stat = 'Shooting')");
+			const string trained = "select Shooting * 1000 + ShootingXP from PlayerDatabaseEntity where ID = (select PlayerID from UserDatabaseEntity)";
+			var xp = Scalar<long>(dir, trained);
+			string today;
+			using (var game = new Game(dir))
+			{
+				var first = Value(game, "calendarDayPrefab(Clone)");
+				game.Do("click nextDayButton");
+				Assert.Equal("PlayerPoolView", Top(game));
+				Assert.Contains("[nextDayButton] Stop", game.Screen);
+				today = Value(game, "calendarDayPrefab(Clone)");
+				Assert.NotEqual(first, today);
+			}
+			using (var game = new Game(dir)) Assert.Equal(today, Value(game, "calendarDayPrefab(Clone)"));
+			Assert.Equal(0, Scalar<int>(dir, "select count(*) " + UserPlayers + " and Energy <= 10"));
+			Assert.True(Scalar<long>(dir, trained) > xp);
+		}
+
+		[Fact]
+		public void TheDayBeforeAMatchFiveOrMorePickedPlayersAreTextedTheTeam()
+		{
+			using (var game = new Game())
+			{
+				game.Do("click skipOnboarding", "click confirm", "click nextDayButton");
+				var names = Regex.Matches(game.Screen, @"\[elementPrefab\(Clone\)\] (\S+) '.*' (.+)").Select(m => m.Groups[1].Value + " " + m.Groups[2].Value).ToArray();
+				game.Do("click elementPrefab(Clone) 1", "click elementPrefab(Clone) 2", "click elementPrefab(Clone) 3", "click elementPrefab(Clone) 4", "click confirm");
+				Assert.Equal("PlayerPoolView", Top(game));
+				Assert.Contains("playerCount: 4/8", game.Screen);
+				game.Do("click elementPrefab(Clone) 5", "click confirm");
+				Assert.Equal("MobileView", Top(game));
+				foreach (var name in names.Take(5)) Assert.Contains("- " + name + "\n", game.Screen);
+				Assert.DoesNotContain("- " + names[5] + "\n", game.Screen);
+				game.Do("click confirm");
+				Assert.Equal("CalendarView", Top(game));
+				Assert.Contains("[nextDayButton] Play Match", game.Screen);
+				using (var save = game.Save()) Assert.Equal(5, save.ExecuteScalar<string>("select LastSelectedTeam from UserDatabaseEntity").Split(',').Length);
+			}
+		}
+
+		[Fact]
+		public void OnMatchDayTheTeamIsManagedTheMatchPlayedAndTheDayCounted()
+		{
+			var dir = NewCareer("click nextDayButton");
+			Edit(dir, "update PlayerDatabaseEntity set Energy = 10 where TeamID = (select TeamID from UserDatabaseEntity)",
+				"update PlayerDatabaseEntity set SuspensionDaysLeft = 2 where ID = (select max(ID) " + UserPlayers + ")");
+			using (var game = new Game(dir))
+			{
+				var suspended = Scalar<int>(dir, "select ID from PlayerDatabaseEntity where SuspensionDaysLeft = 2");
+				var name = Scalar<string>(dir, "select FirstName || ' .*' || LastName from PlayerDatabaseEntity where ID = " + suspended);
+				game.Do("click nextDayButton");
+				Assert.DoesNotMatch(@"\] " + name + "\n", game.Screen);
+				game.Do("click extraButton", "click confirm", "click confirm", "click nextDayButton");
+				if (Top(game) == "MobileView") game.Do("click confirm");
+				game.Do("click autoButton");
+				game.Do("drag player 1 TO playerSlotPrefab(Clone) " + EmptyBenchSlot(game));
+				Assert.Contains("label: Goalkeeper\n    Defence", game.Screen);
+				Assert.Contains("[confirmButton] (disabled)", game.Screen);
+				game.Do("click autoButton", "click player 2", "click shoot-on-sight");
+				Assert.Contains("shoot-on-sight: (x)", game.Screen);
+				game.Do("click energyDrinkButton", "click player 2");
+				Assert.Contains("[viewPlayer] (disabled)", game.Screen);
+				game.Do("click player 2", "click viewPlayer");
+				Assert.Equal("PlayerCardView", Top(game));
+				game.Do("click close", "click confirmButton", "click nextButton", "click speed");
+				Assert.Matches(@"possessionStatView: \d+% \| \d+%", game.Screen);
+				Assert.Equal(5, Regex.Matches(game.Screen, @"rowPrefab\(Clone\): .* \d+ v \d+").Count);
+				if (Top(game) == "MatchController" && game.Screen.Contains("[manageTeam]\n"))
+				{
+					game.Do("click manageTeam", "click cancel");
+					Assert.Equal("MatchController", Top(game));
+				}
+				PlayUntil(game, "EndOfMatchView");
+				Assert.Contains("coinReward: +10", game.Screen);
+				game.Do("click continueBtn");
+				Assert.Contains("[coinButton] 60\n", game.Screen);
+				using (var save = game.Save())
+				{
+					Assert.Equal(20, save.ExecuteScalar<int>("select count(*) from FixtureDatabaseEntity where HasBeenPlayed = 1"));
+					Assert.Equal(40, save.ExecuteScalar<int>("select count(*) from TeamStatsDatabaseEntity where Played = 1"));
+					Assert.Equal(1, save.ExecuteScalar<int>("select count(*) from NotificationDatabaseEntity where Type = 4"));
+					Assert.Equal(1, save.ExecuteScalar<int>("select SuspensionDaysLeft from PlayerDatabaseEntity where ID = " + suspended));
+					Assert.True(save.ExecuteScalar<int>("select sum(ShootingXP + PassingXP + TacklingXP + DribblingXP + GoalkeepingXP + StaminaXP) " + UserPlayers) > 0);
+				}
+			}
+		}
+
+		private static int EmptyBenchSlot(Game game)
+		{
+			var lines = game.Screen.Split('\n');
+			for (int i = 0, n = 0; i < lines.Length - 1; i++)
+				if (lines[i].Trim() == "playerSlotPrefab(Clone)" && ++n > 0 && !lines[i + 1].Contains("[player]")) return n;
+			throw new Exception("No empty bench slot:\n" + game.Screen);
+		}
+
+		[Fact]
+		public void AFullSeasonEndsWithTheSummaryRewardAndANewSeason()
+		{
+			using (var game = new Game())
+			{
+				game.Do("click skipOnboarding", "click confirm");
+				PlayUntil(game, "SeasonSummaryView");
+				var position = Value(game, "leaguePositionText");
+				var coins = int.Parse(Value(game, "[coinButton]")) + int.Parse(Value(game, "rewardsAmount"));
+				game.Do("click nextSeasonButton");
+				if (position == "10th")
+				{
+					Assert.Contains("title: Game Over", game.Screen);
+					return;
+				}
+				Assert.Equal("CalendarView", Top(game));
+				Assert.Contains("[coinButton] " + coins + "\n", game.Screen);
+				Assert.Equal(10, Regex.Matches(game.Screen, @"headerRow\(Clone\): [^|]+ \| 0 \| 0 \| 0 \| 0 \|").Count);
+				using (var save = game.Save())
+				{
+					Assert.Equal(9, save.ExecuteScalar<int>("select count(*) from NotificationDatabaseEntity where Type = 4"));
+					Assert.Equal(4, save.ExecuteScalar<int>("select count(*) from TrophyDatabaseEntity"));
+					Assert.Equal(position == "1st" ? 3 : 4, save.ExecuteScalar<int>("select Tier from DivisionDatabaseEntity where ID = (select DivisionID from TeamDatabaseEntity where ID = (select TeamID from UserDatabaseEntity))"));
+					Assert.Equal(180, save.ExecuteScalar<int>("select count(*) from FixtureDatabaseEntity where HasBeenPlayed = 0"));
+					Assert.Equal(1, save.ExecuteScalar<int>("select count(*) from CalendarEventDatabaseEntity where EventType = 'end-season'"));
+				}
+			}
+		}
+
+		[Fact]
+		public void LastInTheLowestDivisionIsGameOverAndANewCareer()
+		{
+			var dir = NewCareer();
+			// Every fixture of the user's division before its last match day is played, the user losing each 0-9 and
+			// every other ending 1-1; the calendar is two days before that last match day.
+			Edit(dir, "create temp table f as select x.ID, e.[When] w from FixtureDatabaseEntity x join CalendarEventDatabaseEntity e on e.ID = x.CalendarEventID"
+					+ " where x.CompetitionID = (select DivisionID from TeamDatabaseEntity where ID = (select TeamID from UserDatabaseEntity))",
+				"update FixtureDatabaseEntity set HasBeenPlayed = 1,"
+					+ " HomeGoals = case when HomeTeamID = (select TeamID from UserDatabaseEntity) then 0 when AwayTeamID = (select TeamID from UserDatabaseEntity) then 9 else 1 end,"
+					+ " AwayGoals = case when AwayTeamID = (select TeamID from UserDatabaseEntity) then 0 when HomeTeamID = (select TeamID from UserDatabaseEntity) then 9 else 1 end"
+					+ " where ID in (select ID from f where w < (select max(w) from f))",
+				"update CalendarDatabaseEntity set CurrentDay = (select max(w) from f) - 2 * " + TimeSpan.TicksPerDay);
+			using (var game = new Game(dir))
+			{
+				PlayUntil(game, "SeasonSummaryView");
+				Assert.Contains("leaguePositionText: 10th", game.Screen);
+				Assert.Contains("We have gone down a division", game.Screen);
+				game.Do("click nextSeasonButton");
+				Assert.Contains("title: Game Over", game.Screen);
+				game.Do("click confirm");
+				Assert.Equal("AvatarDesigner", Top(game));
+				Assert.False(File.Exists(Path.Combine(dir, "SaveGame.db")));
+				game.Do("click skipOnboarding", "click confirm");
+				Assert.Contains("[coinButton] 100\n", game.Screen);
+				using (var save = game.Save()) Assert.Equal(0, save.ExecuteScalar<int>("select count(*) from FixtureDatabaseEntity where HasBeenPlayed = 1"));
+			}
+		}
+
+		[Fact]
+		public void RestartInSettingsClearsTheCareerForANewOne()
+		{
+			var dir = NewCareer("click nextDayButton", "click extraButton", "click confirm", "click confirm");
+			using (var game = new Game(dir))
+			{
+				game.Do("click settingsButton", "click restart");
+				Assert.Contains("title: Delete Save", game.Screen);
+				game.Do("click confirm");
+				Assert.Equal("AvatarDesigner", Top(game));
+				Assert.False(File.Exists(Path.Combine(dir, "SaveGame.db")));
+				game.Do("click skipOnboarding", "click confirm");
+				Assert.Equal("CalendarView", Top(game));
+				using (var save = game.Save()) Assert.Equal("", save.ExecuteScalar<string>("select LastSelectedTeam from UserDatabaseEntity") ?? "");
+			}
+		}
+	}
+}
