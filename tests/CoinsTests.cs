@@ -28,30 +28,14 @@ namespace Tests
 			return game;
 		}
 
-		private static string Top(Game game) { return Regex.Match(game.Screen, @"^== (\S+)", RegexOptions.Multiline).Groups[1].Value; }
-
 		private static string TopView(Game game) { var s = game.Screen.Substring(game.Screen.IndexOf("== ")); var i = s.IndexOf("\n== "); return i < 0 ? s : s.Substring(0, i); }
 
 		private static int Coins(Game game) { using (var save = game.Save()) return save.ExecuteScalar<int>("select Coins from UserDatabaseEntity"); }
 
-		/// <summary>Plays on from the hub (squad picks, phone texts, popups, the matches) until the given number of matches ended.</summary>
+		/// <summary>Plays on from the hub until the given number of matches ended.</summary>
 		private static void PlayMatches(Game game, int matches)
 		{
-			for (var i = 0; i < 400 && matches > 0; i++)
-			{
-				var top = Top(game);
-				var view = TopView(game);
-				if (top == "CalendarView(Clone)") game.Do("click nextDayButton");
-				else if (top == "PlayerPoolView(Clone)") game.Do("click extraButton", "click confirm");
-				else if (top == "MobileView(Clone)") game.Do("click confirm");
-				else if (top == "TeamManagementView(Clone)") game.Do("click autoButton", "click confirmButton");
-				else if (top == "PreMatchView(Clone)") game.Do("click nextButton");
-				else if (top == "MatchController(Clone)") game.Do("click speed");
-				else if (top == "EndOfMatchView(Clone)") { game.Do("click continueBtn"); matches--; }
-				else if (top == "PopupView(Clone)") game.Do(view.Contains("[confirm] Manage Team") || !view.Contains("[close]") ? "click confirm" : "click close");
-				else Assert.Fail("Unexpected view while playing on:\n" + game.Screen);
-			}
-			Assert.Equal(0, matches);
+			for (var i = 0; i < matches; i++) { game.PlayUntil("EndOfMatchView"); game.Do("click continueBtn"); }
 		}
 
 		/// <summary>From the hub: the Small Flyer advert (30 coins), then the days up to the first squad pick, back on the hub.</summary>
@@ -66,9 +50,9 @@ namespace Tests
 		/// <summary>Picks the squad (auto) and reads the phone text when they come up, until the hub is on top.</summary>
 		private static void BackToHub(Game game)
 		{
-			for (var i = 0; i < 10 && Top(game) != "CalendarView(Clone)"; i++)
-				game.Do(Top(game) == "PlayerPoolView(Clone)" ? new[] { "click extraButton", "click confirm" } : new[] { "click confirm" });
-			Assert.Equal("CalendarView(Clone)", Top(game));
+			for (var i = 0; i < 10 && game.Top != "CalendarView"; i++)
+				game.Do(game.Top == "PlayerPoolView" ? new[] { "click extraButton", "click confirm" } : new[] { "click confirm" });
+			Assert.Equal("CalendarView", game.Top);
 		}
 
 		[Fact]

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using SQLite;
 using Xunit;
@@ -68,6 +69,47 @@ namespace Tests
 		}
 
 		public bool Shows(string text) { return Screen.Contains(text); }
+
+		/// <summary>The top view's name, without "(Clone)".</summary>
+		public string Top { get { return Regex.Match(Screen, @"^== (\S+)", RegexOptions.Multiline).Groups[1].Value.Replace("(Clone)", string.Empty); } }
+
+		/// <summary>Plays on as a person would (auto squad, auto formation, each text and popup answered) until the view is on top.</summary>
+		public void PlayUntil(string view)
+		{
+			for (var i = 0; i < 600 && Top != view; i++)
+			{
+				switch (Top)
+				{
+					case "CalendarView": Do("click nextDayButton"); break;
+					case "PlayerPoolView": Do("click extraButton", "click confirm"); break;
+					case "MobileView": case "PopupView": Do("click confirm"); break;
+					case "TeamManagementView": Do("click autoButton", "click confirmButton"); break;
+					case "PreMatchView": Do("click nextButton"); break;
+					case "MatchController": Do("click speed"); break;
+					case "EndOfMatchView": Do("click continueBtn"); break;
+					default: throw new Exception("Unexpected screen:\n" + Screen);
+				}
+			}
+			Assert.Equal(view, Top);
+		}
+
+		/// <summary>A new career (tutorial skipped) quit at the hub, its save then changed by the SQL given (what earlier play would have left).</summary>
+		public static string Career(params string[] sql)
+		{
+			string dir;
+			using (var game = new Game()) { game.Do("click skipOnboarding", "click confirm"); dir = game.DataDir; }
+			Edit(dir, sql);
+			return dir;
+		}
+
+		/// <summary>Changes a saved career while the game is not running.</summary>
+		public static void Edit(string dir, params string[] sql)
+		{
+			using (var db = new SQLiteConnection(Path.Combine(dir, "SaveGame.db")))
+				foreach (var statement in sql) db.Execute(statement);
+		}
+
+		public static int Count(string text, string part) { return (text.Length - text.Replace(part, string.Empty).Length) / part.Length; }
 
 		/// <summary>The save game the game wrote, to read its tables.</summary>
 		public SQLiteConnection Save() { return new SQLiteConnection(Path.Combine(DataDir, "SaveGame.db"), SQLiteOpenFlags.ReadOnly); }

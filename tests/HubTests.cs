@@ -12,16 +12,6 @@ namespace Tests
 		private const string UserTeam = "(select TeamID from UserDatabaseEntity)";
 		private const string OtherPlayer = "(select min(ID) from PlayerDatabaseEntity where TeamID = " + UserTeam + " and ID != (select PlayerID from UserDatabaseEntity))";
 
-		/// <summary>A new career, quit at the hub, its save then changed by the given SQL (what earlier play would have left).</summary>
-		private static string Career(params string[] sql)
-		{
-			string dir;
-			using (var game = new Game()) { game.Do("click skipOnboarding", "click confirm"); dir = game.DataDir; }
-			using (var save = new SQLiteConnection(Path.Combine(dir, "SaveGame.db")))
-				foreach (var s in sql) save.Execute(s);
-			return dir;
-		}
-
 		private static string Name(Game game, string column, string id)
 		{
 			using (var save = game.Save()) return save.ExecuteScalar<string>("select " + column + " from PlayerDatabaseEntity where ID = " + id);
@@ -36,14 +26,12 @@ namespace Tests
 
 		public class Stat { public int ID { get; set; } public int Shooting { get; set; } public int ShootingXP { get; set; } }
 
-		private static int Count(string text, string part) { return (text.Length - text.Replace(part, "").Length) / part.Length; }
-
 		private static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")); }
 
 		[Fact]
 		public void LeagueTablesFixturesOfTheChosenDivisionAndTrophies()
 		{
-			using (var game = new Game(Career("insert into TrophyDatabaseEntity (TeamID, Name) values (" + UserTeam + ", 'division_4')")))
+			using (var game = new Game(Game.Career("insert into TrophyDatabaseEntity (TeamID, Name) values (" + UserTeam + ", 'division_4')")))
 			{
 				var team = game.Do("screen").Split('\n').First(l => l.Contains("teamName: ")).Split(": ")[1].Trim();
 				game.Do("click squadButton", "click fixtures");
@@ -51,7 +39,7 @@ namespace Tests
 				Assert.Equal(9, fixtures.Count);
 				Assert.All(fixtures, f => Assert.Contains(team, f));
 				game.Do("click close", "click league");
-				Assert.Equal(4, Count(game.Screen, "leaguePrefab(Clone)"));
+				Assert.Equal(4, Game.Count(game.Screen, "leaguePrefab(Clone)"));
 				Assert.Contains("[prevButton] (disabled)", game.Screen);
 				game.Do("click nextButton", "click nextButton", "click nextButton", "click viewFixtures");
 				Assert.Contains("title: Division 4", game.Screen);
@@ -67,7 +55,7 @@ namespace Tests
 		[Fact]
 		public void PlayerCardRedesignMagicSprayInjuryInfoReleaseAndStats()
 		{
-			var dir = Career("update UserDatabaseEntity set Coins = 200",
+			var dir = Game.Career("update UserDatabaseEntity set Coins = 200",
 				"insert into InjuryDatabaseEntity (PlayerID, DaysLeft, Name) values (" + OtherPlayer + ", 5, 'Twisted Ankle')");
 			using (var game = new Game(dir))
 			{
@@ -86,7 +74,7 @@ namespace Tests
 				Assert.DoesNotContain("[InjuryButton]", game.Screen);
 				Assert.Contains("[coinButton] 75", game.Screen);
 				game.Do("click release", "click confirm");
-				Assert.Equal(12, Count(game.Screen, "[cardPrefab(Clone)]"));
+				Assert.Equal(12, Game.Count(game.Screen, "[cardPrefab(Clone)]"));
 				Assert.DoesNotContain("Bobby '", game.Screen);
 				using (var save = game.Save())
 				{
@@ -99,7 +87,7 @@ namespace Tests
 		[Fact]
 		public void MagicSprayedInjuryIsGoneAfterTheDayIsSaved()
 		{
-			var dir = Career("insert into InjuryDatabaseEntity (PlayerID, DaysLeft, Name) values (" + OtherPlayer + ", 5, 'Twisted Ankle')");
+			var dir = Game.Career("insert into InjuryDatabaseEntity (PlayerID, DaysLeft, Name) values (" + OtherPlayer + ", 5, 'Twisted Ankle')");
 			using (var game = new Game(dir))
 			{
 				string first = Name(game, "FirstName", OtherPlayer), last = Name(game, "LastName", OtherPlayer);
@@ -123,7 +111,7 @@ namespace Tests
 		[Fact]
 		public void ReleaseIsOfferedOnlyForAnotherPlayerOfASquadOfMoreThanFive()
 		{
-			using (var game = new Game(Career()))
+			using (var game = new Game(Game.Career()))
 			{
 				string first = Name(game, "FirstName", OtherPlayer), last = Name(game, "LastName", OtherPlayer);
 				string me = Name(game, "FirstName", "(select PlayerID from UserDatabaseEntity)"), myLast = Name(game, "LastName", "(select PlayerID from UserDatabaseEntity)");
@@ -137,7 +125,7 @@ namespace Tests
 						.FindIndex(x => !x.l.Contains(me + " '") && !x.l.Contains(first + " '"));
 					game.Do("click cardPrefab(Clone) " + (card + 1), "click release", "click confirm");
 				}
-				Assert.Equal(5, Count(game.Screen, "[cardPrefab(Clone)]"));
+				Assert.Equal(5, Game.Count(game.Screen, "[cardPrefab(Clone)]"));
 				game.Do(ClickCard(game, first, last));
 				Assert.DoesNotContain("[release]", game.Screen);
 			}
@@ -146,7 +134,7 @@ namespace Tests
 		[Fact]
 		public void TrainingALockedCoachOpensTheShopThenAPlayerTrainsDaily()
 		{
-			using (var game = new Game(Career()))
+			using (var game = new Game(Game.Career()))
 			{
 				game.Do("click squadButton", "click training");
 				Assert.Contains("title: ATTACKING COACH (lvl 0)", game.Screen);
@@ -157,7 +145,7 @@ namespace Tests
 				Assert.Contains("label: Add Player", game.Screen);
 				Assert.Contains("label: Unlocked at lvl 3", game.Screen);
 				game.Do("click slotButton");
-				Assert.Equal(1, Count(game.Screen, "== PlayerPoolView(Clone)"));
+				Assert.Equal(1, Game.Count(game.Screen, "== PlayerPoolView(Clone)"));
 				Assert.Contains("title: Select Player\n", game.Screen);
 				game.Do("click elementPrefab(Clone) 1", "click confirm");
 				System.Collections.Generic.List<Stat> before;
@@ -180,13 +168,13 @@ namespace Tests
 		[Fact]
 		public void NotificationsReadReadAllDeleteViewPlayerAndTheHubCount()
 		{
-			var dir = Career("insert into NotificationDatabaseEntity (CreatedDate, HasBeenRead, Body, Title, PrimaryPlayerID, Type) values (0, 0, 'A word, gaffer.', 'Player news', " + OtherPlayer + ", 5)");
+			var dir = Game.Career("insert into NotificationDatabaseEntity (CreatedDate, HasBeenRead, Body, Title, PrimaryPlayerID, Type) values (0, 0, 'A word, gaffer.', 'Player news', " + OtherPlayer + ", 5)");
 			using (var game = new Game(dir))
 			{
 				Assert.Contains("unreadMessagesAmount: 2", game.Screen);
 				game.Do("click notificationsButton");
 				Assert.Contains("unread: 2", game.Screen);
-				Assert.Equal(1, Count(game.Screen, "[viewPlayer]"));
+				Assert.Equal(1, Game.Count(game.Screen, "[viewPlayer]"));
 				game.Do("click viewPlayer");
 				Assert.Contains("nameText: " + Name(game, "FirstName", OtherPlayer), game.Screen);
 				game.Do("click close", "click read 2");
@@ -211,7 +199,7 @@ namespace Tests
 		[Fact]
 		public void SettingsSoundIsKeptAcrossStartsWebsiteAndRestartConfirm()
 		{
-			var dir = Career();
+			var dir = Game.Career();
 			using (var game = new Game(dir))
 			{
 				game.Do("click settingsButton", "click sound");
@@ -233,7 +221,7 @@ namespace Tests
 		[Fact]
 		public void EscapeClosesTheTopViewOnly()
 		{
-			using (var game = new Game(Career()))
+			using (var game = new Game(Game.Career()))
 			{
 				game.Do("click squadButton");
 				game.Do(ClickCard(game, Name(game, "FirstName", OtherPlayer), Name(game, "LastName", OtherPlayer)), "click release");

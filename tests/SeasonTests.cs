@@ -12,36 +12,7 @@ namespace Tests
 	{
 		private const string UserPlayers = "from PlayerDatabaseEntity where TeamID = (select TeamID from UserDatabaseEntity)";
 
-		private static string Top(Game game) { return game.Screen.Split('\n').First(l => l.StartsWith("== ")).Substring(3).Replace("(Clone)", ""); }
-
 		private static string Value(Game game, string name) { return Regex.Match(game.Screen, Regex.Escape(name) + ":? (.*)").Groups[1].Value; }
-
-		/// <summary>Plays on as a person would (auto squad, auto formation, each text and popup answered) until the view is on top.</summary>
-		private static void PlayUntil(Game game, string view)
-		{
-			for (var i = 0; i < 600 && Top(game) != view; i++)
-			{
-				switch (Top(game))
-				{
-					case "CalendarView": game.Do("click nextDayButton"); break;
-					case "PlayerPoolView": game.Do("click extraButton", "click confirm"); break;
-					case "MobileView": case "PopupView": game.Do("click confirm"); break;
-					case "TeamManagementView": game.Do("click autoButton", "click confirmButton"); break;
-					case "PreMatchView": game.Do("click nextButton"); break;
-					case "MatchController": game.Do("click speed"); break;
-					case "EndOfMatchView": game.Do("click continueBtn"); break;
-					default: throw new Exception("Unexpected screen:\n" + game.Screen);
-				}
-			}
-			Assert.Equal(view, Top(game));
-		}
-
-		/// <summary>Prepares a saved career as the test needs it (the game is not running).</summary>
-		private static void Edit(string dir, params string[] statements)
-		{
-			using (var db = new SQLiteConnection(Path.Combine(dir, "SaveGame.db")))
-				foreach (var sql in statements) db.Execute(sql);
-		}
 
 		private static T Scalar<T>(string dir, string sql)
 		{
@@ -50,8 +21,8 @@ namespace Tests
 
 		private static string NewCareer(params string[] then)
 		{
-			var dir = Game.NewDataDir();
-			using (var game = new Game(dir)) game.Do(new[] { "click skipOnboarding", "click confirm" }.Concat(then).ToArray());
+			var dir = Game.Career();
+			using (var game = new Game(dir)) game.Do(then);
 			return dir;
 		}
 
@@ -59,7 +30,7 @@ namespace Tests
 		public void NextRunsTheDaysUntilTheSquadIsPickedRestoringEnergyTrainingAndSavingEachDay()
 		{
 			var dir = NewCareer();
-			Edit(dir, "update PlayerDatabaseEntity set Energy = 10 where TeamID = (select TeamID from UserDatabaseEntity)",
+			Game.Edit(dir, "update PlayerDatabaseEntity set Energy = 10 where TeamID = (select TeamID from UserDatabaseEntity)",
 				"update UpgradeDatabaseEntity set Level = 1 where UpgradeID = 'attack-coach'",
 				"update TrainingSlotDatabaseEntity set PlayerID = (select PlayerID from UserDatabaseEntity) where ID = (select min(ID) from TrainingSlotDatabaseEntity where Stat = 'Shooting')");
 			const string trained = "select Shooting * 1000 + ShootingXP from PlayerDatabaseEntity where ID = (select PlayerID from UserDatabaseEntity)";
@@ -69,7 +40,7 @@ namespace Tests
 			{
 				var first = Value(game, "calendarDayPrefab(Clone)");
 				game.Do("click nextDayButton");
-				Assert.Equal("PlayerPoolView", Top(game));
+				Assert.Equal("PlayerPoolView", game.Top);
 				Assert.Contains("[nextDayButton] Stop", game.Screen);
 				today = Value(game, "calendarDayPrefab(Clone)");
 				Assert.NotEqual(first, today);
@@ -87,14 +58,14 @@ namespace Tests
 				game.Do("click skipOnboarding", "click confirm", "click nextDayButton");
 				var names = Regex.Matches(game.Screen, @"\[elementPrefab\(Clone\)\] (\S+) '.*' (.+)").Select(m => m.Groups[1].Value + " " + m.Groups[2].Value).ToArray();
 				game.Do("click elementPrefab(Clone) 1", "click elementPrefab(Clone) 2", "click elementPrefab(Clone) 3", "click elementPrefab(Clone) 4", "click confirm");
-				Assert.Equal("PlayerPoolView", Top(game));
+				Assert.Equal("PlayerPoolView", game.Top);
 				Assert.Contains("playerCount: 4/8", game.Screen);
 				game.Do("click elementPrefab(Clone) 5", "click confirm");
-				Assert.Equal("MobileView", Top(game));
+				Assert.Equal("MobileView", game.Top);
 				foreach (var name in names.Take(5)) Assert.Contains("- " + name + "\n", game.Screen);
 				Assert.DoesNotContain("- " + names[5] + "\n", game.Screen);
 				game.Do("click confirm");
-				Assert.Equal("CalendarView", Top(game));
+				Assert.Equal("CalendarView", game.Top);
 				Assert.Contains("[nextDayButton] Play Match", game.Screen);
 				using (var save = game.Save()) Assert.Equal(5, save.ExecuteScalar<string>("select LastSelectedTeam from UserDatabaseEntity").Split(',').Length);
 			}
@@ -104,7 +75,7 @@ namespace Tests
 		public void OnMatchDayTheTeamIsManagedTheMatchPlayedAndTheDayCounted()
 		{
 			var dir = NewCareer("click nextDayButton");
-			Edit(dir, "update PlayerDatabaseEntity set Energy = 10 where TeamID = (select TeamID from UserDatabaseEntity)",
+			Game.Edit(dir, "update PlayerDatabaseEntity set Energy = 10 where TeamID = (select TeamID from UserDatabaseEntity)",
 				"update PlayerDatabaseEntity set SuspensionDaysLeft = 2 where ID = (select max(ID) " + UserPlayers + ")");
 			using (var game = new Game(dir))
 			{
@@ -113,7 +84,7 @@ namespace Tests
 				game.Do("click nextDayButton");
 				Assert.DoesNotMatch(@"\] " + name + "\n", game.Screen);
 				game.Do("click extraButton", "click confirm", "click confirm", "click nextDayButton");
-				if (Top(game) == "MobileView") game.Do("click confirm");
+				if (game.Top == "MobileView") game.Do("click confirm");
 				game.Do("click autoButton");
 				game.Do("drag player 1 TO playerSlotPrefab(Clone) " + EmptyBenchSlot(game));
 				Assert.Contains("label: Goalkeeper\n    Defence", game.Screen);
@@ -123,16 +94,16 @@ namespace Tests
 				game.Do("click energyDrinkButton", "click player 2");
 				Assert.Contains("[viewPlayer] (disabled)", game.Screen);
 				game.Do("click player 2", "click viewPlayer");
-				Assert.Equal("PlayerCardView", Top(game));
+				Assert.Equal("PlayerCardView", game.Top);
 				game.Do("click close", "click confirmButton", "click nextButton", "click speed");
 				Assert.Matches(@"possessionStatView: \d+% \| \d+%", game.Screen);
 				Assert.Equal(5, Regex.Matches(game.Screen, @"rowPrefab\(Clone\): .* \d+ v \d+").Count);
-				if (Top(game) == "MatchController" && game.Screen.Contains("[manageTeam]\n"))
+				if (game.Top == "MatchController" && game.Screen.Contains("[manageTeam]\n"))
 				{
 					game.Do("click manageTeam", "click cancel");
-					Assert.Equal("MatchController", Top(game));
+					Assert.Equal("MatchController", game.Top);
 				}
-				PlayUntil(game, "EndOfMatchView");
+				game.PlayUntil("EndOfMatchView");
 				Assert.Contains("coinReward: +10", game.Screen);
 				game.Do("click continueBtn");
 				Assert.Contains("[coinButton] 60\n", game.Screen);
@@ -161,7 +132,7 @@ namespace Tests
 			using (var game = new Game())
 			{
 				game.Do("click skipOnboarding", "click confirm");
-				PlayUntil(game, "SeasonSummaryView");
+				game.PlayUntil("SeasonSummaryView");
 				var position = Value(game, "leaguePositionText");
 				var coins = int.Parse(Value(game, "[coinButton]")) + int.Parse(Value(game, "rewardsAmount"));
 				game.Do("click nextSeasonButton");
@@ -170,7 +141,7 @@ namespace Tests
 					Assert.Contains("title: Game Over", game.Screen);
 					return;
 				}
-				Assert.Equal("CalendarView", Top(game));
+				Assert.Equal("CalendarView", game.Top);
 				Assert.Contains("[coinButton] " + coins + "\n", game.Screen);
 				Assert.Equal(10, Regex.Matches(game.Screen, @"headerRow\(Clone\): [^|]+ \| 0 \| 0 \| 0 \| 0 \|").Count);
 				using (var save = game.Save())
@@ -190,7 +161,7 @@ namespace Tests
 			var dir = NewCareer();
 			// Every fixture of the user's division before its last match day is played, the user losing each 0-9 and
 			// every other ending 1-1; the calendar is two days before that last match day.
-			Edit(dir, "create temp table f as select x.ID, e.[When] w from FixtureDatabaseEntity x join CalendarEventDatabaseEntity e on e.ID = x.CalendarEventID"
+			Game.Edit(dir, "create temp table f as select x.ID, e.[When] w from FixtureDatabaseEntity x join CalendarEventDatabaseEntity e on e.ID = x.CalendarEventID"
 					+ " where x.CompetitionID = (select DivisionID from TeamDatabaseEntity where ID = (select TeamID from UserDatabaseEntity))",
 				"update FixtureDatabaseEntity set HasBeenPlayed = 1,"
 					+ " HomeGoals = case when HomeTeamID = (select TeamID from UserDatabaseEntity) then 0 when AwayTeamID = (select TeamID from UserDatabaseEntity) then 9 else 1 end,"
@@ -199,13 +170,13 @@ namespace Tests
 				"update CalendarDatabaseEntity set CurrentDay = (select max(w) from f) - 2 * " + TimeSpan.TicksPerDay);
 			using (var game = new Game(dir))
 			{
-				PlayUntil(game, "SeasonSummaryView");
+				game.PlayUntil("SeasonSummaryView");
 				Assert.Contains("leaguePositionText: 10th", game.Screen);
 				Assert.Contains("We have gone down a division", game.Screen);
 				game.Do("click nextSeasonButton");
 				Assert.Contains("title: Game Over", game.Screen);
 				game.Do("click confirm");
-				Assert.Equal("AvatarDesigner", Top(game));
+				Assert.Equal("AvatarDesigner", game.Top);
 				Assert.False(File.Exists(Path.Combine(dir, "SaveGame.db")));
 				game.Do("click skipOnboarding", "click confirm");
 				Assert.Contains("[coinButton] 100\n", game.Screen);
@@ -222,10 +193,10 @@ namespace Tests
 				game.Do("click settingsButton", "click restart");
 				Assert.Contains("title: Delete Save", game.Screen);
 				game.Do("click confirm");
-				Assert.Equal("AvatarDesigner", Top(game));
+				Assert.Equal("AvatarDesigner", game.Top);
 				Assert.False(File.Exists(Path.Combine(dir, "SaveGame.db")));
 				game.Do("click skipOnboarding", "click confirm");
-				Assert.Equal("CalendarView", Top(game));
+				Assert.Equal("CalendarView", game.Top);
 				using (var save = game.Save()) Assert.Equal("", save.ExecuteScalar<string>("select LastSelectedTeam from UserDatabaseEntity") ?? "");
 			}
 		}

@@ -42,7 +42,7 @@ namespace Tests
 			using (var game = new Game())
 			{
 				game.Do("click random", "click hairButton");
-				Assert.Equal(7, Count(game.Screen, "[partTemplateButton(Clone)]"));
+				Assert.Equal(7, Game.Count(game.Screen, "[partTemplateButton(Clone)]"));
 				game.Do("click partTemplateButton(Clone) 4", "click partBackButton", "click skipOnboarding", "click confirm");
 				using (var save = game.Save())
 				{
@@ -59,7 +59,7 @@ namespace Tests
 			{
 				game.Do("click skipOnboarding", "click confirm");
 				Assert.Contains("== CalendarView(Clone)", game.Screen);
-				Assert.Equal(10, Count(game.Screen, "headerRow(Clone):"));
+				Assert.Equal(10, Game.Count(game.Screen, "headerRow(Clone):"));
 				using (var save = game.Save())
 				{
 					Assert.Equal("Ballzone", save.ExecuteScalar<string>("select Name from LeagueDatabaseEntity"));
@@ -108,14 +108,13 @@ namespace Tests
 			using (var game = new Game())
 			{
 				ToPreMatch(game);
-				game.Do("click nextButton", "click close", "click speed", "click speed");
+				game.Do("click nextButton", "click close");
+				game.PlayUntil("EndOfMatchView");
 				Assert.Contains("speedText: END", game.Screen);
-				game.Do("click speed");
-				Assert.Contains("== EndOfMatchView(Clone)", game.Screen);
 				game.Do("click continueBtn");
 				Assert.Contains("== CalendarView(Clone)", game.Screen);
 				Assert.Contains("teamName: Test Town FC", game.Screen);
-				Assert.Equal(10, Count(game.Screen, "headerRow(Clone):"));
+				Assert.Equal(10, Game.Count(game.Screen, "headerRow(Clone):"));
 				Assert.Contains("unreadMessagesAmount: 1", game.Screen);
 				using (var save = game.Save())
 				{
@@ -148,13 +147,6 @@ namespace Tests
 				game.Do("click confirm");
 				Assert.Contains("== AvatarDesigner(Clone)", game.Screen);
 			}
-		}
-
-		private static int Count(string text, string part)
-		{
-			var count = 0;
-			for (var i = text.IndexOf(part); i >= 0; i = text.IndexOf(part, i + part.Length)) count++;
-			return count;
 		}
 	}
 }
