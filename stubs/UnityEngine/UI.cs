@@ -241,7 +241,6 @@ namespace UnityEngine.UI.Extensions
 			ChangePage(0);
 		}
 
-		public int CurrentPage() { return page; }
 		public void NextScreen() { ChangePage(page + 1); }
 		public void PreviousScreen() { ChangePage(page - 1); }
 

@@ -48,6 +48,7 @@ namespace Assets.Scripts.Views
         private void HandleRewardPlayer()
         {
             SaveGameData.Instance.User.Team.AddPlayer(this.playerReward);
+            SaveGameData.Instance.AddModel(this.playerReward);
             new PlayerAddedViewController(this.playerReward);
             var challenge = RewardHelper.IncreaseRewardLevel();
             foreach (Transform child in View.challenegesContainer.transform)
