@@ -83,14 +83,18 @@ namespace Tests
 					case "CalendarView": Do("click nextDayButton"); break;
 					case "PlayerPoolView": Do("click extraButton", "click confirm"); break;
 					case "MobileView": case "PopupView": Do("click confirm"); break;
-					case "TeamManagementView": Do("click autoButton", "click confirmButton"); break;
+					case "TeamManagementView":
+						// after a red card the auto formation still names five players: a person keeps the team as it was
+						Do("click autoButton");
+						Do(Screen.Contains("[confirmButton] (disabled)") && Screen.Contains("[cancel]") ? "click cancel" : "click confirmButton");
+						break;
 					case "PreMatchView": Do("click nextButton"); break;
 					case "MatchController": Do("click speed"); break;
 					case "EndOfMatchView": Do("click continueBtn"); break;
 					default: throw new Exception("Unexpected screen:\n" + Screen);
 				}
 			}
-			Assert.Equal(view, Top);
+			Assert.True(Top == view, "Expected " + view + " on top, but:\n" + Screen);
 		}
 
 		/// <summary>A new career (tutorial skipped) quit at the hub, its save then changed by the SQL given (what earlier play would have left).</summary>
