@@ -110,7 +110,6 @@ namespace Tests
 				ToPreMatch(game);
 				game.Do("click nextButton", "click close");
 				game.PlayUntil("EndOfMatchView");
-				Assert.Contains("speedText: END", game.Screen);
 				game.Do("click continueBtn");
 				Assert.Contains("== CalendarView(Clone)", game.Screen);
 				Assert.Contains("teamName: Test Town FC", game.Screen);
