@@ -172,14 +172,15 @@ namespace Tests
 		{
 			const string squad = "select count(*) from PlayerDatabaseEntity where TeamID = (select TeamID from UserDatabaseEntity)";
 			var dir = Game.Career("update TeamStatsDatabaseEntity set Played = 10, Won = 3, Banter = 25 where TeamID = (select TeamID from UserDatabaseEntity)",
-				"update UserDatabaseEntity set TotalCoinsEarned = 200");
+				"update UserDatabaseEntity set TotalCoinsEarned = 0");
 			using (var game = new Game(dir))
 			{
 				int players;
 				using (var save = game.Save()) players = save.ExecuteScalar<int>(squad);
-				game.Do("click playerReward", "click reward");
+				game.Do("click playerReward");
+				Assert.Contains("[reward] (disabled)", game.Screen);
+				game.Do("click close", "click advertButton", "click close", "click playerReward", "click reward");
 				Assert.Contains("== PlayerAddedView(Clone)", game.Screen);
-				game.Do("click close", "click close", "click nextDayButton");
 				using (var save = game.Save()) Assert.Equal(players + 1, save.ExecuteScalar<int>(squad));
 			}
 		}

@@ -132,6 +132,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ReleasingAPickedPlayerTakesHimOutOfTheMatchDayLineUpAndTheSaveStillLoads()
+		{
+			var dir = Game.Career();
+			using (var game = new Game(dir))
+			{
+				game.Do("click nextDayButton", "click extraButton", "click confirm");
+				while (game.Top == "MobileView") game.Do("click confirm");
+				game.Do("click squadButton");
+				string picked; // one of a name of his own, as the card shows the name
+				using (var save = game.Save())
+					picked = save.ExecuteScalar<string>("select ID from PlayerDatabaseEntity p where ',' || (select LastSelectedTeam from UserDatabaseEntity) || ',' like '%,' || ID || ',%' and ID != (select PlayerID from UserDatabaseEntity)"
+						+ " and (select count(*) from PlayerDatabaseEntity q where q.TeamID = p.TeamID and q.FirstName = p.FirstName and q.LastName = p.LastName) = 1");
+				game.Do(ClickCard(game, Name(game, "FirstName", picked), Name(game, "LastName", picked)), "click release", "click confirm", "click closeButton", "click nextDayButton");
+				while (game.Top == "MobileView") game.Do("click confirm");
+				Assert.Equal(7, Game.Count(game.Screen, "playerSlotPrefab(Clone)"));
+				using (var save = game.Save())
+					Assert.DoesNotContain(picked, save.ExecuteScalar<string>("select LastSelectedTeam from UserDatabaseEntity").Split(','));
+			}
+			using (var game = new Game(dir))
+				Assert.Equal("CalendarView", game.Top);
+		}
+
+		[Fact]
 		public void TrainingALockedCoachOpensTheShopThenAPlayerTrainsDaily()
 		{
 			using (var game = new Game(Game.Career()))
@@ -233,6 +256,12 @@ namespace Tests
 				Assert.StartsWith("== CalendarView(Clone)", game.Screen.TrimStart('>', ' '));
 				game.Do("click settingsButton", "key escape", "key escape");
 				Assert.StartsWith("== CalendarView(Clone)", game.Screen.TrimStart('>', ' '));
+				game.Do("click squadButton", "click training", "click unlockButton", "key escape");
+				Assert.Equal("TrainingView", game.Top);
+				game.Do("key escape", "key escape", "click notificationsButton", "click read", "key escape");
+				Assert.Equal("NotificationsView", game.Top);
+				game.Do("key escape", "click coinButton", "key escape", "click transfersButton", "key escape", "click playerReward", "key escape");
+				Assert.Equal("CalendarView", game.Top);
 				using (var save = game.Save())
 					Assert.Equal(13, save.ExecuteScalar<int>("select count(*) from PlayerDatabaseEntity where TeamID = " + UserTeam));
 			}

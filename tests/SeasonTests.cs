@@ -63,8 +63,9 @@ namespace Tests
 				game.Do("click elementPrefab(Clone) 5", "click confirm");
 				Assert.Equal("MobileView", game.Top);
 				foreach (var name in names.Take(5)) Assert.Contains("- " + name + "\n", game.Screen);
-				Assert.DoesNotContain("- " + names[5] + "\n", game.Screen);
+				Assert.DoesNotContain("- " + names.Skip(5).First(n => !names.Take(5).Contains(n)) + "\n", game.Screen);
 				game.Do("click confirm");
+				while (game.Top == "MobileView") game.Do("click confirm"); // a daily injury may be texted on the way
 				Assert.Equal("CalendarView", game.Top);
 				Assert.Contains("[nextDayButton] Play Match", game.Screen);
 				using (var save = game.Save()) Assert.Equal(5, save.ExecuteScalar<string>("select LastSelectedTeam from UserDatabaseEntity").Split(',').Length);

@@ -63,7 +63,7 @@ namespace Tests
 				using (var save = game.Save())
 				{
 					Assert.Equal("Ballzone", save.ExecuteScalar<string>("select Name from LeagueDatabaseEntity"));
-					Assert.Equal(40, save.ExecuteScalar<int>("select count(*) from TeamDatabaseEntity"));
+					Assert.Equal("40 teams, 40 names", save.ExecuteScalar<string>("select count(*) || ' teams, ' || count(distinct Name) || ' names' from TeamDatabaseEntity"));
 				}
 			}
 		}

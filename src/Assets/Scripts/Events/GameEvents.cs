@@ -28,6 +28,7 @@ namespace Assets.Scripts.Events
 			PlayerPrefs.SetString("last-reward-date", string.Empty);
 			PlayerPrefs.SetString("last-daily-reward-date", string.Empty);
 			RewardHelper.ResetRewardLevel();
+			ContentGeneration.TeamGenerator.Init();
 			GenericSingleton<SaveGameData>.Instance.Clear(true);
 
 			if (OnRestart != null)

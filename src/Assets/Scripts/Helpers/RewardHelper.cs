@@ -11,7 +11,7 @@ namespace Assets.Scripts.Helpers
     {
         private static SaveGameData save = GenericSingleton<SaveGameData>.Instance;
 
-        private static readonly Challenge[] bronzeChallenges = new Challenge[]
+        private static Challenge[] bronzeChallenges => new Challenge[]
         {
             CreateMatchesPlayedChallenge(10),
             CreateMatchesWonChallenge(3),
@@ -19,7 +19,7 @@ namespace Assets.Scripts.Helpers
             CreateBanterChallenge(25)
         };
 
-        private static readonly Challenge[] silverChallenges = new Challenge[]
+        private static Challenge[] silverChallenges => new Challenge[]
         {
             CreateMatchesPlayedChallenge(35),
             CreateMatchesWonChallenge(15),
@@ -28,7 +28,7 @@ namespace Assets.Scripts.Helpers
             CreateGoalsChallenge(75)
         };
 
-        private static readonly Challenge[] goldChallenges = new Challenge[]
+        private static Challenge[] goldChallenges => new Challenge[]
         {
             CreateMatchesPlayedChallenge(50),
             CreateMatchesWonChallenge(30),

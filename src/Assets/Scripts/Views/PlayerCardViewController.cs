@@ -142,6 +142,7 @@ namespace Assets.Scripts.Views
                 var slot = save.TrainingSlots.AllModels.FirstOrDefault(x => x.Player == model);
                 if (slot != null)
                     slot.Player = null;
+                save.User.LastSelectedTeam.Remove(model);
 
                 var text = ContentGenerator.Instance.GetGameText().Where(x => x.Type == "player_leaving").Random();
                 string body = text.Body.Replace("PLAYER_NAME", model.FirstName);

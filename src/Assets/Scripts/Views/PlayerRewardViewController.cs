@@ -49,6 +49,7 @@ namespace Assets.Scripts.Views
         {
             SaveGameData.Instance.User.Team.AddPlayer(this.playerReward);
             SaveGameData.Instance.AddModel(this.playerReward);
+            SaveGameData.Instance.Save();
             new PlayerAddedViewController(this.playerReward);
             var challenge = RewardHelper.IncreaseRewardLevel();
             foreach (Transform child in View.challenegesContainer.transform)

@@ -53,6 +53,7 @@ namespace Assets.Scripts.ContentGeneration
             {
                 teamName = teamNames.Random();
             }
+            usedTeamNames.Add(teamName);
             return new TeamCreationArgs
             {
                 Name = teamName.Name,
@@ -76,6 +77,7 @@ namespace Assets.Scripts.ContentGeneration
             {
                 teamName = teamNames.Random();
             }
+            usedTeamNames.Add(teamName);
             var teamArgs = new TeamCreationArgs
             {
                 Name = teamName.Name,
