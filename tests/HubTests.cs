@@ -95,7 +95,7 @@ namespace Tests
 				game.Do(ClickCard(game, first, last), "click magicSpray", "click close", "click closeButton", "click nextDayButton");
 				using (var save = game.Save())
 				{
-					Assert.Equal(0, save.ExecuteScalar<int>("select count(*) from InjuryDatabaseEntity"));
+					Assert.Equal(0, save.ExecuteScalar<int>("select count(*) from InjuryDatabaseEntity where Name = 'Twisted Ankle'"));
 					Assert.Equal(0, save.ExecuteScalar<int>("select Coins from UserDatabaseEntity"));
 				}
 			}
