@@ -53,7 +53,7 @@ namespace Assets.Scripts.ContentGeneration
             {
                 teamName = teamNames.Random();
             }
-            usedTeamNames.Add(teamName);
+            UseTeamName(teamName);
             return new TeamCreationArgs
             {
                 Name = teamName.Name,
@@ -77,7 +77,7 @@ namespace Assets.Scripts.ContentGeneration
             {
                 teamName = teamNames.Random();
             }
-            usedTeamNames.Add(teamName);
+            UseTeamName(teamName);
             var teamArgs = new TeamCreationArgs
             {
                 Name = teamName.Name,
