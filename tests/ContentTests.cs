@@ -8,7 +8,9 @@ using Assets.Scripts.Database;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Match;
+using Assets.Scripts.Models.Match.Observers;
 using Assets.Scripts.Models.Suggesters;
+using Assets.Scripts.ViewComponents.MatchComponents.Summarisers;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +112,36 @@ namespace Tests
 			TraitConfiguration.Instance.Init();
 			Assert.Equal(ContentGenerator.Instance.GetMajorTraits().Select(t => t.Name).OrderBy(n => n),
 				TraitConfiguration.Instance.Traits.Keys.OrderBy(n => n));
+		}
+
+		[Fact]
+		public void TheRefereeRunsOnceAndObservationsCountTheirOutcomeOnly()
+		{
+			var home = Field(TeamGenerator.Generate(30, false));
+			var away = Field(TeamGenerator.Generate(30, false));
+			var config = MatchConfig.GetDefaultMatch(home, away, Assets.Scripts.Config.MatchType.Friendly);
+			Assert.Single(config.Observers.OfType<RefObserver>());   // twice, a foul tackle was judged twice
+
+			var match = new MatchModel(config);
+			var players = home.AllPlayers.Values.Concat(away.AllPlayers.Values).ToList();
+			var onTarget = players.ToDictionary(p => p, p => Observation.Success("shoot", 1, "good_shooting_observation"));
+			var offTarget = players.ToDictionary(p => p, p => Observation.Fail("shoot", 1, "poor_shooting_observation"));
+			match.OnMatchEventOccurred += evt =>
+			{
+				if (evt.PrimaryPlayer == null) return;
+				onTarget[evt.PrimaryPlayer].Track(evt);
+				offTarget[evt.PrimaryPlayer].Track(evt);
+			};
+			while (!match.HasMatchEnded) match.Tick();
+
+			foreach (var player in players)
+			{
+				int shots, on;
+				player.MatchRecord.TryGetValue("shoot", out shots);
+				player.MatchRecord.TryGetValue("shots-on-target", out on);
+				Assert.Equal(on > 0, onTarget[player].IsAmountReached);
+				Assert.Equal(shots > on, offTarget[player].IsAmountReached);
+			}
 		}
 
 		private static MatchTeam Field(Team team)

@@ -191,7 +191,8 @@ namespace Tests
 		[Fact]
 		public void NotificationsReadReadAllDeleteViewPlayerAndTheHubCount()
 		{
-			var dir = Game.Career("insert into NotificationDatabaseEntity (CreatedDate, HasBeenRead, Body, Title, PrimaryPlayerID, Type) values (0, 0, 'A word, gaffer.', 'Player news', " + OtherPlayer + ", 5)");
+			var dir = Game.Career("insert into NotificationDatabaseEntity (CreatedDate, HasBeenRead, Body, Title, PrimaryPlayerID, Type) values (0, 0, 'A word, gaffer.', 'Player news', " + OtherPlayer + ", 5)",
+				"insert into InjuryDatabaseEntity (PlayerID, DaysLeft, Name) values (" + OtherPlayer + ", 5, 'Twisted Ankle')");
 			using (var game = new Game(dir))
 			{
 				Assert.Contains("unreadMessagesAmount: 2", game.Screen);
@@ -200,6 +201,8 @@ namespace Tests
 				Assert.Equal(1, Game.Count(game.Screen, "[viewPlayer]"));
 				game.Do("click viewPlayer");
 				Assert.Contains("nameText: " + Name(game, "FirstName", OtherPlayer), game.Screen);
+				Assert.Contains("[InjuryButton]", game.Screen);
+				Assert.DoesNotContain("[magicSpray]", game.Screen);   // no paid action on a card opened from a message
 				game.Do("click close", "click read 2");
 				Assert.Contains("== MobileView(Clone)", game.Screen);
 				Assert.Contains("text: Welcome to", game.Screen);

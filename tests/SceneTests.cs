@@ -67,7 +67,7 @@ namespace Tests
 		[Fact]
 		public void PlayerDatabaseNavigatorBrowsesGeneratedPlayers()
 		{
-			using (var game = new Game(scene: "PlayerDatabseNavigator"))
+			using (var game = new Game(scene: "PlayerDatabaseNavigator"))
 			{
 				Assert.Contains("statusLabel: 1 of 100", game.Screen);
 				Assert.Contains("nameText: ", game.Screen);

@@ -119,6 +119,20 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void ACupFixtureIsPlayedAsACupMatch()
+		{
+			var dir = Game.Career("update FixtureDatabaseEntity set CompetitionType = 1 where ID = (select x.ID from FixtureDatabaseEntity x"
+				+ " join CalendarEventDatabaseEntity e on e.ID = x.CalendarEventID where (select TeamID from UserDatabaseEntity) in (HomeTeamID, AwayTeamID) order by e.[When] limit 1)");
+			using (var game = new Game(dir))
+			{
+				game.PlayUntil("MatchController");
+				var match = game.Screen.Split("\n== ")[0];
+				Assert.Single(Regex.Matches(match, @"rowPrefab\(Clone\): "));   // no other league scores
+				Assert.DoesNotContain("headerRow(Clone)", match);                // no live league table
+			}
+		}
+
 		private static int EmptyBenchSlot(Game game)
 		{
 			var lines = game.Screen.Split('\n');
@@ -156,19 +170,26 @@ namespace Tests
 			}
 		}
 
-		[Fact]
-		public void LastInTheLowestDivisionIsGameOverAndANewCareer()
+		/// <summary>A new career where every fixture of the user's division before its last match day is played, the user's
+		/// ending with the goals given and every other 1-1; the calendar is two days before that last match day.</summary>
+		private static string BeforeTheLastMatchDay(int userGoals, int againstGoals, params string[] then)
 		{
 			var dir = NewCareer();
-			// Every fixture of the user's division before its last match day is played, the user losing each 0-9 and
-			// every other ending 1-1; the calendar is two days before that last match day.
 			Game.Edit(dir, "create temp table f as select x.ID, e.[When] w from FixtureDatabaseEntity x join CalendarEventDatabaseEntity e on e.ID = x.CalendarEventID"
 					+ " where x.CompetitionID = (select DivisionID from TeamDatabaseEntity where ID = (select TeamID from UserDatabaseEntity))",
 				"update FixtureDatabaseEntity set HasBeenPlayed = 1,"
-					+ " HomeGoals = case when HomeTeamID = (select TeamID from UserDatabaseEntity) then 0 when AwayTeamID = (select TeamID from UserDatabaseEntity) then 9 else 1 end,"
-					+ " AwayGoals = case when AwayTeamID = (select TeamID from UserDatabaseEntity) then 0 when HomeTeamID = (select TeamID from UserDatabaseEntity) then 9 else 1 end"
+					+ " HomeGoals = case when HomeTeamID = (select TeamID from UserDatabaseEntity) then " + userGoals + " when AwayTeamID = (select TeamID from UserDatabaseEntity) then " + againstGoals + " else 1 end,"
+					+ " AwayGoals = case when AwayTeamID = (select TeamID from UserDatabaseEntity) then " + userGoals + " when HomeTeamID = (select TeamID from UserDatabaseEntity) then " + againstGoals + " else 1 end"
 					+ " where ID in (select ID from f where w < (select max(w) from f))",
 				"update CalendarDatabaseEntity set CurrentDay = (select max(w) from f) - 2 * " + TimeSpan.TicksPerDay);
+			Game.Edit(dir, then);
+			return dir;
+		}
+
+		[Fact]
+		public void LastInTheLowestDivisionIsGameOverAndANewCareer()
+		{
+			var dir = BeforeTheLastMatchDay(0, 9);
 			using (var game = new Game(dir))
 			{
 				game.PlayUntil("SeasonSummaryView");
@@ -182,6 +203,18 @@ namespace Tests
 				game.Do("click skipOnboarding", "click confirm");
 				Assert.Contains("[coinButton] 100\n", game.Screen);
 				using (var save = game.Save()) Assert.Equal(0, save.ExecuteScalar<int>("select count(*) from FixtureDatabaseEntity where HasBeenPlayed = 1"));
+			}
+		}
+
+		[Fact]
+		public void WinningTheTopDivisionIsTheChampionsMessageNotPromotion()
+		{
+			var dir = BeforeTheLastMatchDay(9, 0, "update DivisionDatabaseEntity set Tier = 5 - Tier");   // the user's division is the top one
+			using (var game = new Game(dir))
+			{
+				game.PlayUntil("SeasonSummaryView");
+				Assert.Contains("leaguePositionText: 1st", game.Screen);
+				Assert.Contains("We have won the top league!", game.Screen);
 			}
 		}
 

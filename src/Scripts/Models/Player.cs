@@ -69,6 +69,7 @@ namespace Assets.Scripts.Models
 
             FirstName = args.FirstName;
             LastName = args.LastName;
+            Nickname = args.Nickname;
             Age = args.Age;
             Occupation = args.Occupation;
             FaceData = args.FaceData;

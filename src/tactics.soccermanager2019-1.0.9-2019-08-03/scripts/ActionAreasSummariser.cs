@@ -47,7 +47,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 
             var timeframe = 300; //last five minutes
 
-            var area = actionAreas.GetRange(Math.Max(0,match.MatchSecondsPassed - timeframe), Math.Min(timeframe, actionAreas.Count));
+            var area = actionAreas.GetRange(Math.Max(0,actionAreas.Count - timeframe), Math.Min(timeframe, actionAreas.Count));
             var attack = area.FindAll(p => p == Position.Attack).Count;
             var midfield = area.FindAll(p => p == Position.Midfield).Count;
             var defence = area.FindAll(p => p == Position.Defence).Count;

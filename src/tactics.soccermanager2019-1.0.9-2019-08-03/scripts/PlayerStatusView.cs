@@ -88,14 +88,20 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
             redCard.SetActive(player.HasRedCard);
             yellowCard1.SetActive(player.NumberOfBookings == 1);
             yellowCard2.SetActive(player.NumberOfBookings == 2);
-            banterButton.interactable = player.BanterLevel >= 25;
+            if (banterButton != null)
+            {
+                banterButton.interactable = player.BanterLevel >= 25;
+            }
             boostButton.interactable = true;
 
         }
 
         public void Deactivate()
         {
-            banterButton.interactable = false;
+            if (banterButton != null)
+            {
+                banterButton.interactable = false;
+            }
             boostButton.interactable = false;
         }
 

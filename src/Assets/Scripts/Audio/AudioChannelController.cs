@@ -20,6 +20,7 @@ namespace Assets.Scripts.Audio
 		private AudioClip nextAudioClip;
 		private bool fadeMusic;
 		private float oneShotAudioLength = 0.0f;
+		private Coroutine switchAudioTrack;
 
 		public void Start()
 		{
@@ -42,7 +43,7 @@ namespace Assets.Scripts.Audio
 		/// <summary>Stop the current audio playing in the channel.</summary>
 		public void StopAudio(bool withFade = true)
 		{
-			StopCoroutine(SwitchAudioTrack());
+			StopCoroutine(switchAudioTrack);
 
 			if(withFade)
 			{
@@ -59,7 +60,7 @@ namespace Assets.Scripts.Audio
 			if(withFade)
 			{
 				nextAudioClip = audioSource.clip;
-				StartCoroutine(SwitchAudioTrack());
+				switchAudioTrack = StartCoroutine(SwitchAudioTrack());
 			} else
 			{
 				audioSource.volume = volume;
@@ -73,9 +74,9 @@ namespace Assets.Scripts.Audio
 			{
 				if(audioClip != null && looping)
 				{
-					StopCoroutine(SwitchAudioTrack());
+					StopCoroutine(switchAudioTrack);
 					nextAudioClip = audioClip;
-					StartCoroutine(SwitchAudioTrack());
+					switchAudioTrack = StartCoroutine(SwitchAudioTrack());
 				} else
 				{
 					PlayOneShot(audioClip);

@@ -66,6 +66,7 @@ namespace Assets.Scripts.Flows
                 matchDay.ChosenPlayers = save.User.LastSelectedTeam;
                 matchDay.OnMatchesComplete += this.OnMatchDayComplete;
                 matchDay.OtherFixtures = fixtures.Where(f => !f.InvolvesUser).ToList();
+                matchDay.CompetitionType = userFixture.CompetitionType;
                 matchDay.Run();
             }
             else

@@ -32,6 +32,7 @@ namespace Assets.Scripts.Flows
         public Team AwayTeam { get; set; }
         public bool UserIsHomeTeam { get; set; }
         public List<Fixture> OtherFixtures { get; set; }
+        public MatchType CompetitionType { get; set; }
 
         public event Action<IMatch[]> OnMatchesComplete;
 
@@ -117,7 +118,7 @@ namespace Assets.Scripts.Flows
         {
 
             var opponentObserver = new OpponentObserver(oppositionMatchTeam, new BasicManager());
-            mainMatchConfig = MatchConfig.GetDefaultMatch(homeMatchTeam, awayMatchTeam, MatchType.League);
+            mainMatchConfig = MatchConfig.GetDefaultMatch(homeMatchTeam, awayMatchTeam, CompetitionType);
             mainMatchConfig.Observers.Add(new PlayerAttendenceObserver());
             mainMatchConfig.Observers.Add(new BanterObserver());
             mainMatchConfig.Observers.Add(opponentObserver);

@@ -57,7 +57,6 @@ namespace Assets.Scripts.Config
 			Observers.Add(new RefObserver());
 			Observers.Add(new InjuryObserver());
 			Observers.Add(new PlayerPerformanceObserver());
-			Observers.Add(new RefObserver());
 			Observers.Add(new TraitsObserver());
 		}
 

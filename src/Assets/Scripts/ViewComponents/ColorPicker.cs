@@ -5,7 +5,7 @@ using Assets.Scripts.ViewComponents;
 
 namespace Assets.Scripts.ViewComponents
 {
-	public class ColorPickerComponent : MonoBehaviour 
+	public class ColorPicker : MonoBehaviour 
 	{
 		public Color32 CurrentColor { get; private set; }
 		public string CurrentHexColor { get; private set; }

@@ -73,7 +73,7 @@ namespace Assets.Scripts.Views
             View.release.onClick.AddListener(HandleReleaseClicked);
             View.redesign.OnPurchaseRequested += HandleRedesignClicked;
             View.magicSpray.OnPurchaseRequested += HandleMagicSprayClicked;
-            View.magicSpray.gameObject.SetActive(player.IsInjured);
+            View.magicSpray.gameObject.SetActive(player.IsInjured && player.Team.IsUserTeam && allowActions);
 
             if (!model.IsInjured)
             {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Views
 {
-    public class PlayerDatabseNavigator : MonoBehaviour
+    public class PlayerDatabaseNavigator : MonoBehaviour
     {
         [SerializeField]
         private int playersToGenerate = 100;

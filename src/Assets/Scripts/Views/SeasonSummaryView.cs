@@ -44,8 +44,8 @@ public class SeasonSummaryViewController : BaseViewController<SeasonSummaryView>
         topTeams = FixtureHelper.GetTopTeams(division);
         bottomTeams = FixtureHelper.GetBottomTeams(division);
         wasRelegated = bottomTeams.Contains(userTeam);
-        wasPromoted = topTeams.Contains(userTeam);
-        hasWonLeague = topTeams.Contains(userTeam);
+        wasPromoted = topTeams.Contains(userTeam) && division.Tier > 1;
+        hasWonLeague = leaguePosition == 1;
         gameOver = wasRelegated && division.Tier == 4;
 
 

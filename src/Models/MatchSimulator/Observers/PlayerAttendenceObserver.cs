@@ -47,10 +47,10 @@ namespace Assets.Scripts.Models.Match.Observers
         { 
             const string arrival = "player_arrival";
             const string leaving = "player_left_match";
-            MatchEvent evt = null;
 
             foreach(var player in userPlayers)
             {
+                MatchEvent evt = null;
                 float arrivalTimeSeconds = (match.Config.Length / 100) * player.ArrivalTime;
                 float leaveTimeSeconds = (match.Config.Length / 100) * player.LeaveTime;
 
@@ -78,11 +78,11 @@ namespace Assets.Scripts.Models.Match.Observers
 
                     evt = new MatchEvent(leaving, player, args: args);
                 }
-            }
 
-            if (evt != null)
-            {
-                match.ScheduleEvent(evt, match.MatchSecondsPassed);
+                if (evt != null)
+                {
+                    match.ScheduleEvent(evt, match.MatchSecondsPassed);
+                }
             }
         }
     }

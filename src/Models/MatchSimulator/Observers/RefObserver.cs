@@ -143,6 +143,7 @@ namespace Assets.Scripts.Models.Match.Observers
                 if (bookings[player] == 2)
                 {
                     eventText = "second-yellow-accumulation";
+                    secondYellow = true;
                     redCard = true;
                 }
             }

@@ -7,8 +7,8 @@ namespace Assets.Scripts.Views
 
 	public class DesignTeamView : BaseView
 	{
-		public ColorPickerComponent homeColorPicker;
-		public ColorPickerComponent awayColorPicker;
+		public ColorPicker homeColorPicker;
+		public ColorPicker awayColorPicker;
 		public Text teamName;
 		public Button close;
 		public Button next;

@@ -33,7 +33,6 @@ namespace Assets.Scripts.Models.Calendar {
             "Dribbling",
             "Shooting",
             "Goalkeeping",
-            "Dribbling",
             "Tackling",
             "Passing",
 

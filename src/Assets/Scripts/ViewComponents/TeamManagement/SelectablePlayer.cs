@@ -41,8 +41,14 @@ namespace Assets.Scripts.ViewComponents.TeamManagement
 
             if (playerSlot != null)
             {
-                playerSlot.DragStart += draggable => ToggleSelected();
+                playerSlot.DragStart -= HandleDragStart;
+                playerSlot.DragStart += HandleDragStart;
             }
+        }
+
+        private void HandleDragStart(Draggable draggable)
+        {
+            ToggleSelected();
         }
 
         public void Deactivate()

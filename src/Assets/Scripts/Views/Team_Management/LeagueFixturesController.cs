@@ -24,7 +24,7 @@ namespace Assets.Scripts.Views
             {
                 if (lastFixture != null)
                 {
-                    if (lastFixture.CalendarEvent.When.Day != fixture.CalendarEvent.When.Day)
+                    if (lastFixture.CalendarEvent.When.Date != fixture.CalendarEvent.When.Date)
                     {
                         element.SetUp(matchDayFixtures.ToArray());
                         matchDayFixtures.Clear();

@@ -45,7 +45,7 @@ namespace Assets.Scripts.ViewComponents.TeamManagement
         {
             Debug.Log("swapped");
             Lerper.LerpTransform(swapped.transform, swapTarget.transform.position, null);
-            Lerper.LerpAlpha(swapped.GetComponent<Image>(), 1);
+            Lerper.LerpAlpha(swapped.GetComponent<CanvasGroup>(), 1);
         }
 
         public void OnDraggableWillSwap(Draggable draggable, Draggable swapFor)

@@ -36,7 +36,7 @@ namespace Assets.Scripts.Helpers
 
 			public void Login(Action<bool> callback)
 			{
-				if (!FB.IsLoggedIn)
+				if (!FB.IsLoggedIn || !AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
 				{
 					this.loginCallback = callback;
 					FB.LogInWithPublishPermissions(FacebookController.PERMISSIONS, this.HandleLoginResult);
@@ -79,7 +79,7 @@ namespace Assets.Scripts.Helpers
 				{
 					this.Login(delegate (bool loggedIn)
 					{
-						if (loggedIn)
+						if (loggedIn && AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
 						{
 							this.SharePost(post, callback);
 						}

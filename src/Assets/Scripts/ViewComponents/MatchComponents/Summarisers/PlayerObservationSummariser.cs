@@ -123,7 +123,9 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 
 		public void Track(MatchEvent evt)
 		{
-			if (EventTypes.ContainsKey(evt.EventType))
+			bool success;
+			var args = evt.Args as ProcessableMatchEventArgs;
+			if (EventTypes.TryGetValue(evt.EventType, out success) && success == (args == null || args.Success))
 			{
 				count++;
 			}

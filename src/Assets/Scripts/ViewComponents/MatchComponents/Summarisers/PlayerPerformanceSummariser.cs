@@ -35,6 +35,11 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 			lastSummary = new Dictionary<MatchPlayer, string>();
 		}
 
+		public override void HandleMatchTick()
+		{
+			cooldowns.DecreaseCooldowns(1);
+		}
+
 		public override Summary RequestSummary()
 		{
 			Dictionary<MatchPlayer, string> summaries = GetSummarisablePlayers();
