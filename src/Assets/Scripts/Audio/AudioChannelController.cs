@@ -43,7 +43,8 @@ namespace Assets.Scripts.Audio
 		/// <summary>Stop the current audio playing in the channel.</summary>
 		public void StopAudio(bool withFade = true)
 		{
-			StopCoroutine(switchAudioTrack);
+			if(switchAudioTrack != null)
+				StopCoroutine(switchAudioTrack);
 
 			if(withFade)
 			{
@@ -74,7 +75,8 @@ namespace Assets.Scripts.Audio
 			{
 				if(audioClip != null && looping)
 				{
-					StopCoroutine(switchAudioTrack);
+					if(switchAudioTrack != null)
+						StopCoroutine(switchAudioTrack);
 					nextAudioClip = audioClip;
 					switchAudioTrack = StartCoroutine(SwitchAudioTrack());
 				} else
