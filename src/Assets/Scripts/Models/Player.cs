@@ -180,9 +180,9 @@ namespace Assets.Scripts.Models
             SuspensionMatchesLeft--;
         }
 
-        public void SuspendPlayer(int days)
+        public void SuspendPlayer(int matches)
         {
-            SuspensionMatchesLeft = days;
+            SuspensionMatchesLeft = matches;
         }
 
         public void RefillEnergy()

@@ -56,22 +56,22 @@ namespace Assets.Scripts.Models
 
         public StatModel BestStat(string[] exclude = null)
         {
-            int indexScore = 0;
-            StatModel statModel = null;
+            int bestScore = 0;
+            StatModel bestStat = null;
 
             foreach (var stat in stats.Values)
             {
                 var statScore = stat.GetCurrentValue();
 
                 if (exclude != null && exclude.Contains(stat.Name)) continue;
-                if (statScore > indexScore)
+                if (statScore > bestScore)
                 {
-                    statModel = stat;
-                    indexScore = statScore;
+                    bestStat = stat;
+                    bestScore = statScore;
                 }
             }
 
-            return statModel;
+            return bestStat;
         }
 
         public void UnlockStatGrowth()

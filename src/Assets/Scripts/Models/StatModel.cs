@@ -51,12 +51,12 @@ namespace Assets.Scripts.Models
         private int GetLevelFromXP(int xp)
         {
             int level = 0;
-            int nextX = GetXPRequiredForLevel(1);
+            int nextLevelXP = GetXPRequiredForLevel(1);
 
-            while (xp >= nextX)
+            while (xp >= nextLevelXP)
             {
                 level++;
-                nextX = GetXPRequiredForLevel(level + 1);
+                nextLevelXP = GetXPRequiredForLevel(level + 1);
             }
 
             return level;
@@ -67,18 +67,17 @@ namespace Assets.Scripts.Models
             var startExperience = GetXPRequiredForLevel(Level);
             var endExperience = GetXPRequiredForLevel(Level + 1);
 
-            var progress = Mathf.InverseLerp(startExperience, endExperience, XP);
-            return progress;
+            return Mathf.InverseLerp(startExperience, endExperience, XP);
         }
 
         private int GetXPRequiredForLevel(int requestedLevel)
         {
-            int level = XP_FOR_LEVEL_1;
+            int xpForLevel = XP_FOR_LEVEL_1;
             int totalXP = XP_FOR_LEVEL_1;
             for (int i = 1; i < requestedLevel; i++)
             {
-                level = (int)(level * NEXT_LEVEL_MODIFIER);
-                totalXP += level;
+                xpForLevel = (int)(xpForLevel * NEXT_LEVEL_MODIFIER);
+                totalXP += xpForLevel;
             }
 
             return totalXP;

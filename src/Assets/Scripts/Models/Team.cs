@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Assets.Scripts.Config;
 using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Models.Competition;
 
@@ -43,7 +44,7 @@ namespace Assets.Scripts.Models
 
     	public Division Division { get; set; }
 
-    	public bool IsFull { get { return players.Count >= 20; }}
+    	public bool IsFull { get { return players.Count >= GameConstants.MAX_SQUAD_SIZE; }}
 
     	public TeamStats TeamStats { get; set; }
 

@@ -19,10 +19,8 @@ namespace Assets.Scripts.Models.Calendar
         {
             int probInjury = UnityEngine.Random.Range(0, MAX_RANGE_VALUE); //this is a % chance of an accumulated injury happening on this day
             int rndInjury = UnityEngine.Random.Range(RANGE_OFFSET, MAX_RANGE_VALUE + RANGE_OFFSET); //this is what represents the injury value
-            int injuryFixedValue = rndInjury;
-            int injuryTargetValue = rndInjury;
 
-            if (probInjury >= injuryFixedValue && probInjury <= injuryTargetValue)
+            if (probInjury >= rndInjury && probInjury <= rndInjury)
             {
                 //THIS PLAYER HAS BEEN INJURED! APPLY THERAPY!               
                 Player selectedPlayer = team.Players.Where(x => x.IsEligible()).ToList().Random();
@@ -43,14 +41,14 @@ namespace Assets.Scripts.Models.Calendar
                     //check if is user team that need to send a inbox notification
                     if (selectedPlayer.Team.IsUserTeam)
                     {
-                        //create injury notification handler
-                        Notification handler = NotificationsCreator.GetInjury(model, selectedPlayer, true);
+                        //create injury notification
+                        Notification notification = NotificationsCreator.GetInjury(model, selectedPlayer, true);
 
                         //save the notification
-                        GenericSingleton<SaveGameData>.Instance.Notifications.Add(handler);
+                        GenericSingleton<SaveGameData>.Instance.Notifications.Add(notification);
 
                         //create new mobile handler
-                        MobilePhoneController mobile = new MobilePhoneController(handler.Body);
+                        MobilePhoneController mobile = new MobilePhoneController(notification.Body);
                         mobile.OnSendText += mobile.Close;
 
                     }

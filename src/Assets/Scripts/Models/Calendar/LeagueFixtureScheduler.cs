@@ -35,11 +35,10 @@ namespace Assets.Scripts.Models.Calendar
                     sets.AddRange(GetFixturesSet(division).Shuffle());
                 }
 
-                int daysUntilNextSat = 7 - (int)calendar.CurrentDay.DayOfWeek;
+                int daysUntilNextSunday = 7 - (int)calendar.CurrentDay.DayOfWeek;
 
-                int daysToSkip = daysUntilNextSat + (int)matchDay;
-                DateTime nextEventDate = calendar.CurrentDay.AddDays(daysToSkip);
-                DateTime today = nextEventDate;
+                int daysToSkip = daysUntilNextSunday + (int)matchDay;
+                DateTime matchDate = calendar.CurrentDay.AddDays(daysToSkip);
 
                 for (int x = 0; x < sets.Count; x++)
                 {
@@ -49,12 +48,12 @@ namespace Assets.Scripts.Models.Calendar
                         Fixture f = list[i];
                         division.AddFixture(f);
 
-                        var evt = new CalendarEvent() { EventType = "match", When = today };
+                        var evt = new CalendarEvent() { EventType = "match", When = matchDate };
                         evt.SetCalendarEventArgs(f);
                         calendar.AddEvent(evt);
                     }
-                    LastFixtureDate = today; //Keep track of the date
-                    today = today.AddDays(7);
+                    LastFixtureDate = matchDate; //Keep track of the date
+                    matchDate = matchDate.AddDays(7);
                 }
             }
         }

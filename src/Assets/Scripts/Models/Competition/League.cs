@@ -1,3 +1,4 @@
+using Assets.Scripts.Config;
 using Assets.Scripts.Database.SaveGame;
 using Assets.Scripts.Helpers;
 using System.Collections.Generic;
@@ -48,8 +49,7 @@ namespace Assets.Scripts.Models.Competition
             for (int tier = 0; tier < divisions.Count; tier++)
             {
                 Division div = Divisions[tier];
-                var orderedRecordes = div.Table.OrderedTeamRecords;
-                var teamsOrdered = orderedRecordes.Select(r => r.Team).ToList();
+                var teamsOrdered = div.Table.OrderedTeamRecords.Select(r => r.Team).ToList();
 
                 //Winner goes to Hall of Fame
                 if (tier == 0){
@@ -63,7 +63,7 @@ namespace Assets.Scripts.Models.Competition
                 else {
                     //Winners go up
                     List<Team> toMoveUp = new List<Team>();
-                    for (int x = 0; x < 1; x++)
+                    for (int x = 0; x < GameConstants.PROMOTION_PLACES; x++)
                     {
                         toMoveUp.Add(teamsOrdered[x]);
 
@@ -82,7 +82,7 @@ namespace Assets.Scripts.Models.Competition
                 }
                 //Losers go down
                 List<Team> toMoveDown = new List<Team>();
-                for (int x = 0; x < 1; x++)
+                for (int x = 0; x < GameConstants.RELEGATION_PLACES; x++)
                 {
                     toMoveDown.Add(teamsOrdered[teamsOrdered.Count - 1 - x]);
                 }

@@ -40,8 +40,7 @@ namespace Assets.Scripts.Models.Match
             ProcessableMatchEventArgs args = (ProcessableMatchEventArgs)evt.Args;
             args.NotifyProcessResults(difficulty, quality);
 
-            MatchEventResult matchEventResult = EventConfig.Outcomes[evt.EventType][args.Success];
-            return matchEventResult;
+            return EventConfig.Outcomes[evt.EventType][args.Success];
         }
 
         private static float GenerateDifficulty(int teamQuality, int oppositionTeamQuality)
@@ -83,9 +82,8 @@ namespace Assets.Scripts.Models.Match
         private static int EnergyEffect(float playerEnergy)
         {
             int increments = Mathf.FloorToInt((100 - playerEnergy) / 25);
-            int energyEffect = increments * ENERGY_DRAIN_PER_INCREMENT;
 
-            return energyEffect;
+            return increments * ENERGY_DRAIN_PER_INCREMENT;
         }
     }
 }

@@ -130,8 +130,7 @@ namespace Assets.Scripts.Models.Match
                 scheduledMatchEvents.Add(time, new Queue<MatchEvent>());
             }
 
-            Queue<MatchEvent> scheduledEventsForTime = scheduledMatchEvents[time];
-            scheduledEventsForTime.Enqueue(matchEvent);
+            scheduledMatchEvents[time].Enqueue(matchEvent);
         }
 
         private void DrainEnergy()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Scripts.Config;
 using Assets.Scripts.Database;
 using UnityEngine;
 
@@ -86,7 +87,7 @@ namespace Assets.Scripts.Models.Match
 
             if (isSub) // Sub - Recover energy
             {
-                max = Player.Stamina * 0.0035f;
+                max = Player.Stamina * GameConstants.ENERGY_RECHARGE_RATE;
 
                 if (hasBenchWarmer) {
                     max *= 1.5f;
@@ -94,7 +95,7 @@ namespace Assets.Scripts.Models.Match
             }
             else
             {
-                min = -((100 - Player.Stamina) / 100.0f) * 0.00041666668f;
+                min = -((100 - Player.Stamina) / 100.0f) * GameConstants.ENERGY_DRAIN_RATE;
                 max = -0.1f;
             }
 
@@ -103,16 +104,16 @@ namespace Assets.Scripts.Models.Match
             if (energyChange < 0 && HighWorkRate)
             {
                 if (hasIronLungs) {
-                    energyChange *= 1.35f;
+                    energyChange *= GameConstants.IRON_LUNGS_ENERGY_DRAIN_MODIFIER;
                 } else {
-                    energyChange *= 1.75f;
+                    energyChange *= GameConstants.HIGH_WORKRATE_ENERGY_DRAIN_MODIFIER;
                 }
             }
             
             // Event Increases Drain
             if (involvedInCurrentEvent && !isSub)
             {
-                energyChange *= 2;
+                energyChange *= GameConstants.EVENT_ENERGY_DRAIN_MODIFIER;
             }
 
             // Goalkeepers' energy changes at half the rate.

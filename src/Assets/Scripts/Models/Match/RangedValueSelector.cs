@@ -3,10 +3,10 @@ using System.Linq;
 
 namespace Assets.Scripts.Models.Match {
     public class RangedValueSelector<T> {
-        private List<V> Values = new List<V>();
+        private List<BoundedValue> Values = new List<BoundedValue>();
 
         public RangedValueSelector<T> AddValue(int max, T value) {
-            Values.Add(new V() {
+            Values.Add(new BoundedValue() {
                 Boundary = max,
                 Value = value
             });
@@ -25,7 +25,7 @@ namespace Assets.Scripts.Models.Match {
             return default(T);
         }
 
-        private class V {
+        private class BoundedValue {
             public int Boundary;
             public T Value;
         }

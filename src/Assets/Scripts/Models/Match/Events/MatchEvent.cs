@@ -67,7 +67,7 @@ namespace Assets.Scripts.Models.Match.Events
         public Action<MatchEvent> Callback { get; set; }
     }
 
-    public class SubEventArgsArgs : CallbackEventArgs
+    public class SubEventArgs : CallbackEventArgs
     {
         public MatchPlayer ComingOn { get; set; }
         public MatchPlayer ComingOff { get; set; }

@@ -24,13 +24,13 @@ namespace Assets.Scripts.Models.Match.Observers
 
         public override void HandleMatchTick(int currentMatchTime)
         {
-            MatchPlayer enemyGoalkeeper = match.AwayTeam.PlayersOnField.FirstOrDefault(x => x.Position == Position.Goalkeeper);
-            MatchPlayer goalkeeper = match.HomeTeam.PlayersOnField.FirstOrDefault(x => x.Position == Position.Goalkeeper);
+            MatchPlayer awayGoalkeeper = match.AwayTeam.PlayersOnField.FirstOrDefault(x => x.Position == Position.Goalkeeper);
+            MatchPlayer homeGoalkeeper = match.HomeTeam.PlayersOnField.FirstOrDefault(x => x.Position == Position.Goalkeeper);
 
-            if(goalkeeper != null)  
-                goalkeeper.BanterLevel += UnityEngine.Random.Range(.05f, .015f);
-            if(enemyGoalkeeper != null)
-                enemyGoalkeeper.BanterLevel += UnityEngine.Random.Range(.05f, .015f);
+            if(homeGoalkeeper != null)  
+                homeGoalkeeper.BanterLevel += UnityEngine.Random.Range(.05f, .015f);
+            if(awayGoalkeeper != null)
+                awayGoalkeeper.BanterLevel += UnityEngine.Random.Range(.05f, .015f);
         }
 
         private float GetAverageBanter(MatchTeam team)

@@ -74,7 +74,7 @@ namespace Assets.Scripts.Models.Match.Observers
                     UpgradeConfig cfg = UpgradeConfig.Get("physio");
                     float physioUpgradeModifier = UpgradeHelper.GetCurrentLevelBenefit(cfg) / 100f;
 
-                    int injuryLength = (int)Math.Round((double)(injury.Length + (injury.Length * physioUpgradeModifier)));
+                    int injuryLength = (int)Math.Round(injury.Length + (injury.Length * physioUpgradeModifier));
 
                     InjuryModel playerInjury = new InjuryModel(){ DaysLeft = Math.Max(injuryLength, 1), Name = injury.Name, PlayerID = player.Player.ID };
                     data.Injuries.Add(playerInjury);

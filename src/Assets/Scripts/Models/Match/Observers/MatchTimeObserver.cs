@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Scripts.Config;
 using Assets.Scripts.Models.Match.Events;
 
 namespace Assets.Scripts.Models.Match.Observers
@@ -49,7 +50,7 @@ namespace Assets.Scripts.Models.Match.Observers
         {
             foreach (var playerMap in team.AllPlayers)
             {
-                for (int i = 0; i < 500; i++) {
+                for (int i = 0; i < GameConstants.HALF_TIME_LENGTH; i++) {
                     playerMap.Value.ChangeEnergy(false, true);
                 }
             }

@@ -100,19 +100,19 @@ namespace Assets.Scripts.Models.Match.Observers
             }
 
             MatchPlayer comingOn = MatchTeamUtils.GetBestPlayer(matchTeam.Subs.ToArray(), preferredStats.ToArray());
-            var evtArgsArgs = new SubEventArgsArgs()
+            var subArgs = new SubEventArgs()
             {
                 ComingOn = comingOn,
                 ComingOff = playerToSub,
                 Callback = MakeSub
             };
 
-           SendPassiveEvent(evtArgsArgs);
+           SendPassiveEvent(subArgs);
         }
         
         private void MakeSub(MatchEvent evt)
         {
-            SubEventArgsArgs args = (SubEventArgsArgs)evt.Args;
+            SubEventArgs args = (SubEventArgs)evt.Args;
             Position positionPlaying = args.ComingOff.Position;
             
             if (match.HomeTeam.Team.IsUserTeam || match.AwayTeam.Team.IsUserTeam)
@@ -126,14 +126,14 @@ namespace Assets.Scripts.Models.Match.Observers
             matchTeam.SetPosition(args.ComingOn, positionPlaying);
         }
 
-        private void SendPassiveEvent(SubEventArgsArgs argsArgs)
+        private void SendPassiveEvent(SubEventArgs subArgs)
         {
             var evtSub = new MatchEvent(
                 "sub",
-                primaryPlayer: argsArgs.ComingOn,
-                args: argsArgs);
+                primaryPlayer: subArgs.ComingOn,
+                args: subArgs);
 
-            match.ScheduleEvent(evtSub, (int)match.MatchSecondsPassed);
+            match.ScheduleEvent(evtSub, match.MatchSecondsPassed);
         }
 
         private bool CheckForInjuries(MatchPlayer player)
@@ -156,9 +156,9 @@ namespace Assets.Scripts.Models.Match.Observers
             }
         }
 
-        private void FireBanter(int banterLevel, MatchPlayer matchPlayer)
+        private void FireBanter(int banterType, MatchPlayer matchPlayer)
         {
-            match.SetNextEvent(new MatchEvent("banter", primaryPlayer: matchPlayer, args: banterLevel));
+            match.SetNextEvent(new MatchEvent("banter", primaryPlayer: matchPlayer, args: banterType));
         }
     }
 }

@@ -45,9 +45,6 @@ namespace Assets.Scripts.Models.Match.Observers
 
         private void CheckPlayerAttendence(int currentMatchTime)
         { 
-            const string arrival = "player_arrival";
-            const string leaving = "player_left_match";
-
             foreach(var player in userPlayers)
             {
                 MatchEvent evt = null;
@@ -63,7 +60,7 @@ namespace Assets.Scripts.Models.Match.Observers
                             Callback = (e) => { e.PrimaryPlayer.ArriveAtMatch(); }
                         };
 
-                        evt = new MatchEvent(arrival, player, args: args);
+                        evt = new MatchEvent(MatchEvents.PLAYER_ARRIVAL, player, args: args);
                     }
                 }
                 else if (player.IsAtMatch && leaveTimeSeconds > 0 && leaveTimeSeconds <= currentMatchTime)
@@ -76,7 +73,7 @@ namespace Assets.Scripts.Models.Match.Observers
                         Callback = (e) => { e.PrimaryPlayer.LeaveMatch(); }
                     };
 
-                    evt = new MatchEvent(leaving, player, args: args);
+                    evt = new MatchEvent(MatchEvents.PLAYER_LEFT_MATCH, player, args: args);
                 }
 
                 if (evt != null)

@@ -113,7 +113,7 @@ namespace Assets.Scripts.Models.Match.Observers
             bool secondYellow = false;
             bool yellowCard = false;
             bool freekick = false;
-            bool tackleList = averageFelonyIncrease > 0; //Don't warn if this is not a dirty tackle
+            bool isDirtyTackle = averageFelonyIncrease > 0; //Don't warn if this is not a dirty tackle
 
             if (felonySideEffect >= FelonyForRed)
             {
@@ -153,7 +153,7 @@ namespace Assets.Scripts.Models.Match.Observers
                 freekick = true;
             }
 
-            if(!yellowCard && tackleList && felonyMeters[player] >= WarningThreshold) {
+            if(!yellowCard && isDirtyTackle && felonyMeters[player] >= WarningThreshold) {
                 if (bookings[player] == 0)
                     eventText = "warning-1-yellow";
                 else
@@ -185,8 +185,7 @@ namespace Assets.Scripts.Models.Match.Observers
 
         private void SendEvent(string eventType, MatchPlayer player, MatchEvent parentEvt, string decisionText = "")
         {
-            MatchEvent mtchEvt = new MatchEvent(eventType, player, parentEvent: parentEvt, args: decisionText);
-            match.SetNextEvent(mtchEvt);
+            match.SetNextEvent(new MatchEvent(eventType, player, parentEvent: parentEvt, args: decisionText));
 
             Analytics.CustomEvent("user-ref-decision", new Dictionary<string, object>{
                 { "reason", decisionText },

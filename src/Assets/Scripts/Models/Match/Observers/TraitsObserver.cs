@@ -60,9 +60,9 @@ namespace Assets.Scripts.Models.Match.Observers
             //boost the energy of players with the trait, this will boost their performance towards the end of the game.
             List<Player> allPlayers = new List<Player>(match.HomeTeam.AllPlayers.Keys);
             allPlayers.AddRange(match.AwayTeam.AllPlayers.Keys);
-            var playersWithStamina = allPlayers.Where(x => x.MajorTraits.Exists(mt => mt.Name == "Second Wind"));
+            var playersWithSecondWind = allPlayers.Where(x => x.MajorTraits.Exists(mt => mt.Name == "Second Wind"));
 
-            foreach (Player p in playersWithStamina)
+            foreach (Player p in playersWithSecondWind)
             {
                 p.Energy += 45;
             } 
