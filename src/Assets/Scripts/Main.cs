@@ -30,7 +30,7 @@ namespace Assets.Scripts
 
         private static void CreateAudio()
         {
-            int soundState = PlayerPrefs.GetInt("sound-state", 1);
+            int soundState = PlayerPrefs.GetInt(Config.GameConstants.SOUND_STATE_KEY, 1);
 
             var BGAudioChannel = new AudioChannelElement("BG", true);
             BGAudioChannel.volume = soundState;

@@ -87,7 +87,7 @@ namespace Assets.Scripts.Audio
 		}
 
 		/// <summary>Play an audio clip once as a sound effect. </summary> 
-		/// <marks> This can be set to wait, turn on or off wait for oneShotWait. (That means that if oneShotWait = true only 1 sound effect will be played at a time)</marks>
+		/// <remarks> This can be set to wait, turn on or off wait for oneShotWait. (That means that if oneShotWait = true only 1 sound effect will be played at a time)</remarks>
 		private void PlayOneShot(AudioClip audioClip)
 		{
 			if(oneShotWait)

@@ -108,7 +108,7 @@ namespace Assets.Scripts.Config
             if(value < 10)
             {
                 return getColor(255, 53, 0);
-            } else if(value < STAMINA_DAILY_ENERGY_RECHARGE)
+            } else if(value < 30)
 			{
 				return getColor(255, 86, 1);
 			} else if(value < 50)
@@ -135,7 +135,7 @@ namespace Assets.Scripts.Config
 				return new Color((float)r / 255, (float)g / 255, (float)b / 255);
 			};
 
-			if(value < STAMINA_DAILY_ENERGY_RECHARGE)
+			if(value < 30)
 			{
 				return getColor(255, 255, 255);
 			} else if(value < 50)

@@ -45,7 +45,7 @@ namespace Assets.Scripts.ContentGeneration
 
         public FaceData Generate()
         {
-            var faceData = new FaceData()
+            return new FaceData()
             {
                 FaceID = RandomPart(FACE_COUNT -1) +1,
                 EyesID = RandomPart(EYE_COUNT -1) + 1,
@@ -55,10 +55,6 @@ namespace Assets.Scripts.ContentGeneration
                 HairColor = CollectionRandomizer.Random(Colors["Hair"]),
                 SkinColor = CollectionRandomizer.Random(Colors["Face"])
             };
-
- 
-
-            return faceData;
         }
 
         private int RandomPart(int max)

@@ -1,3 +1,4 @@
+using Assets.Scripts.Config;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Competition;
@@ -22,7 +23,7 @@ namespace Assets.Scripts.ContentGeneration
             foreach (var division in league.Divisions)
             {
                 var teams = division.Teams;
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < GameConstants.LEAGUE_SIZE; i++)
                 {
                     int teamQuality = UnityEngine.Random.Range(quality - 10, quality + 10);
                     if (teams.Count <= i)

@@ -44,8 +44,7 @@ namespace Assets.Scripts.Database
                 
                 this.CreateStat("Banter", 50, 50),
             };
-            StatCollection statCollection = new StatCollection(stats);
-            return statCollection;
+            return new StatCollection(stats);
         }
 
         private StatModel CreateStat(string name, int baseValue, int variance)

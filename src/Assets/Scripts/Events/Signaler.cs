@@ -117,8 +117,8 @@ namespace Assets.Scripts.Events
 				{
 					if (call.GetType() == typeof(CallbackSlot<T>))
 					{
-						CallbackSlot<T> cast = call as CallbackSlot<T>;
-						callbackList.Remove(cast.handler);
+						CallbackSlot<T> typedCall = call as CallbackSlot<T>;
+						callbackList.Remove(typedCall.handler);
 					}
 					else {
 						callbackList.Remove(call.Handler);

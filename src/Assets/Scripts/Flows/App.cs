@@ -14,7 +14,7 @@ namespace Assets.Scripts.Flows
 		{
 			GameEvents.OnRestart += HandleGameRestarted;
 
-			string path = string.Format("{0}/{1}", Application.persistentDataPath, "SaveGame.db"
+			string path = string.Format("{0}/{1}", Application.persistentDataPath, SaveGameData.DATABASE_NAME
 			);
 
 			if (File.Exists(path))
@@ -42,7 +42,7 @@ namespace Assets.Scripts.Flows
 
 		private void HandleGameRestarted()
 		{
-			string path = string.Format("{0}/{1}", Application.persistentDataPath, "SaveGame.db"
+			string path = string.Format("{0}/{1}", Application.persistentDataPath, SaveGameData.DATABASE_NAME
 			);
 
 			File.Delete(path);
@@ -57,9 +57,9 @@ namespace Assets.Scripts.Flows
 				{ "device-id", SystemInfo.deviceUniqueIdentifier}
 			});
 
-			PlayerPrefs.SetInt("user-games-played", 0);
-			PlayerPrefs.SetString("last-match-reward-date", string.Empty);
-			PlayerPrefs.SetInt("matches-played-today", 0);
+			PlayerPrefs.SetInt(CalendarFlow.GAMES_PLAYED_KEY, 0);
+			PlayerPrefs.SetString(ViewComponents.MatchRewardButton.LAST_DATE_KEY, string.Empty);
+			PlayerPrefs.SetInt(ViewComponents.MatchRewardButton.GAMES_PLAYED_KEY_TODAY, 0);
 
 			NewGameFlow newGameFlow = new NewGameFlow();
 			newGameFlow.OnNewGameComplete += HandleGameLoadedComplete;
@@ -67,12 +67,11 @@ namespace Assets.Scripts.Flows
 
 		private void HandleGameLoadedComplete()
 		{
-			Database.SaveGame.SaveGameData saveGameData = GenericSingleton<SaveGameData>.Instance;
-			saveGameData.Save();
+			GenericSingleton<SaveGameData>.Instance.Save();
 
 			ViewComponents.MatchRewardButton.RefreshGamesPlayed();
 
-			Flows.CalendarFlow calendar = new Flows.CalendarFlow();
+			new CalendarFlow();
 		}
 	}
 }

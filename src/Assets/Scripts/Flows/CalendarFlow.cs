@@ -125,9 +125,9 @@ namespace Assets.Scripts.Flows
                         gamesPlayed++;
                         PlayerPrefs.SetInt(CalendarFlow.GAMES_PLAYED_KEY, gamesPlayed);
 
-                        var gamesPlayedToday = PlayerPrefs.GetInt("matches-played-today", 0);
+                        var gamesPlayedToday = PlayerPrefs.GetInt(ViewComponents.MatchRewardButton.GAMES_PLAYED_KEY_TODAY, 0);
                         gamesPlayedToday++;
-                        PlayerPrefs.SetInt("matches-played-today", gamesPlayedToday);
+                        PlayerPrefs.SetInt(ViewComponents.MatchRewardButton.GAMES_PLAYED_KEY_TODAY, gamesPlayedToday);
 
                         var sponsorshipUpgradeBenefit = UpgradeHelper.GetCurrentLevelBenefit(Config.UpgradeConfig.Get("sponsorship")) / 100f;
                         int baseCoinReward = match.Config.CoinReward;
@@ -185,12 +185,12 @@ namespace Assets.Scripts.Flows
             foreach (var player in save.Players.AllModels)
             {
                 float increase = 0;
-                increase += 5; // flat rate of 5
-                increase += ((player.Stamina / 100f) * 30); // plus an amount dependant on stamina attribute.
+                increase += Config.GameConstants.FLAT_DAILY_ENERGY_RECHARGE; // flat rate of 5
+                increase += ((player.Stamina / 100f) * Config.GameConstants.STAMINA_DAILY_ENERGY_RECHARGE); // plus an amount dependant on stamina attribute.
 
                 if (player.IsInjured)
                 {
-                    increase *= 0.1f;
+                    increase *= Config.GameConstants.INJURY_ENERGY_RECHARGE_MODIFIER;
                     player.ReduceInjuries(1);
                 }
 

@@ -59,8 +59,8 @@ namespace Assets.Scripts.Flows
 
 			saveGame.NewGame(userTeam, userPlayer, league);
 		
-			league.GenerateEmptyDivisions(4);
-			league.Divisions[3].AddTeam(userTeam);
+			league.GenerateEmptyDivisions(GameConstants.DIVISION_COUNT);
+			league.Divisions[GameConstants.DIVISION_COUNT - 1].AddTeam(userTeam);
 
 			NewSeasonCreator.CreateNewSeason(league, userTeam);
 

@@ -165,7 +165,7 @@ namespace Assets.Scripts.Flows
 
 			Analytics.CustomEvent(eventName, eventDetails);
 
-			var stats = GenericSingleton<SaveGameData>.Instance.TeamStats.AllModels.FirstOrDefault(x => (object)x.Team == (object)this.UserTeam);
+			var stats = GenericSingleton<SaveGameData>.Instance.TeamStats.AllModels.FirstOrDefault(x => x.Team == this.UserTeam);
 
 			stats.Played++;
 			stats.Conceded += awayScore;

@@ -43,10 +43,10 @@ namespace Assets.Scripts.Flows
 
 		private void HandlePlayerSelectionComplete(List<Player> players)
 		{
-				this.HandleMessageSent(players);
+				this.OpenTeamManagement(players);
 		}
 
-		private void HandleMessageSent(List<Player> players)
+		private void OpenTeamManagement(List<Player> players)
 		{
 			this.poolView.Close();
 			this.teamManagement = new TeamManagementViewController(new MatchTeam(this.homeTeam, players, this.homeTeam.PrimaryColor), false);
@@ -73,7 +73,7 @@ namespace Assets.Scripts.Flows
 		private void HandleTeamManagementComplete(MatchTeam team)
 		{
 			var away = new MatchTeam(this.awayTeam, MatchTeamUtils.GetBestPlayers(this.awayTeam.Players.ToArray(), 8), this.awayTeam.SecondaryColor);
-			var matchAchievements = new OpponentObserver(away, new BasicManager());
+			var opponentObserver = new OpponentObserver(away, new BasicManager());
 
 			this.userMatchConfig = MatchConfig.GetDefaultMatch(team, away, MatchType.Friendly);
 			this.userMatchConfig.CoinReward = 100;
@@ -84,7 +84,7 @@ namespace Assets.Scripts.Flows
 			this.userMatchConfig.Observers.Add(new BanterObserver());
 			this.userMatchConfig.Observers.Add(new PlayerPerformanceObserver());
 			this.userMatchConfig.Observers.Add(new TraitsObserver());
-			this.userMatchConfig.Observers.Add(matchAchievements);
+			this.userMatchConfig.Observers.Add(opponentObserver);
 
 			this.preMatch = new PreMatchViewController(this.userMatchConfig);
 			this.preMatch.onContinue += this.PreMatchViewComplete;

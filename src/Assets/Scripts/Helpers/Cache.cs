@@ -29,7 +29,7 @@ namespace Assets.Scripts.Helpers
 				return _loadedAssets[path];
 			}
 			
-					var asset = Resources.Load(path, type) as Object;
+					var asset = Resources.Load(path, type);
 					_loadedAssets[path] = asset;
 			return asset;
 		}

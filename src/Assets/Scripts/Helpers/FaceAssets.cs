@@ -27,8 +27,7 @@ namespace Assets.Scripts.Helpers
 				return null;
 			}
 
-			var asset = GenericSingleton<Cache>.Instance.LoadAsset(path, typeof(Sprite)) as Sprite;
-			return asset;
+			return GenericSingleton<Cache>.Instance.LoadAsset(path, typeof(Sprite)) as Sprite;
 		}
     }
 }

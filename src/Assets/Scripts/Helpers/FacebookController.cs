@@ -72,8 +72,8 @@ namespace Assets.Scripts.Helpers
 			{
 				if (FB.IsLoggedIn && AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
 				{
-					var inviteUrl = new Uri(APP_FB_PAGE);
-					FB.FeedShare("", inviteUrl, APP_TITLE, post.Title, post.Body, new Uri(APP_LOGO), string.Empty, callback);
+					var pageUrl = new Uri(APP_FB_PAGE);
+					FB.FeedShare("", pageUrl, APP_TITLE, post.Title, post.Body, new Uri(APP_LOGO), string.Empty, callback);
 				}
 				else
 				{

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
+using Assets.Scripts.Config;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Calendar.Events;
 using Assets.Scripts.Models.Competition;
@@ -43,7 +44,7 @@ namespace Assets.Scripts.Helpers
         {
             var teams = division.Table.OrderedTeamRecords.Select(r => r.Team).ToList();
             var topTeams = new List<Team>();
-            for(int i = 0; i < 1; i++)
+            for(int i = 0; i < GameConstants.PROMOTION_PLACES; i++)
             {
                 topTeams.Add(teams[i]);                 
             }
@@ -54,7 +55,7 @@ namespace Assets.Scripts.Helpers
         {
             var teams = division.Table.OrderedTeamRecords.Select(r => r.Team).ToList();
             var bottomTeams = new List<Team>();
-            for(int i = 0; i < 1; i++)
+            for(int i = 0; i < GameConstants.RELEGATION_PLACES; i++)
             {
                 bottomTeams.Add(teams[teams.Count - 1 - i]);
             }

@@ -11,8 +11,7 @@ namespace Assets.Scripts.Helpers
 
         public static Upgrade Get(string upgradeId)
         {
-            var upgrade = save.Upgrades.AllModels.FirstOrDefault(u => u.UpgradeID == upgradeId);
-            return upgrade;
+            return save.Upgrades.AllModels.FirstOrDefault(u => u.UpgradeID == upgradeId);
         }
         public static int GetCurrentLevelBenefit(this UpgradeConfig config)
         {

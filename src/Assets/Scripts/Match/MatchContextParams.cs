@@ -18,7 +18,7 @@ namespace Assets.Scripts.Config
 			AddDefaultObservers();
 			HomeTeam = home;
 			AwayTeam = away;
-			CoinReward = 10;
+			CoinReward = GameConstants.MATCH_REWARD;
 		}
 
 		public string Ref{ get; private set; }
@@ -39,15 +39,14 @@ namespace Assets.Scripts.Config
 
 		public static MatchConfig GetDefaultMatch(MatchTeam home, MatchTeam away, MatchType type)
 		{
-			var matchConfig = new MatchConfig(home, away)
+			return new MatchConfig(home, away)
 			{
 				Ref = "Gregg Longshorts",
 				Location = "Ball Town, Pitch 3",
 				Type = type,
-				CoinReward = 10,
+				CoinReward = GameConstants.MATCH_REWARD,
 				Length = GameConstants.SECONDS_PER_MATCH
 			};
-			return matchConfig;
 		}
 
 		public void AddDefaultObservers()

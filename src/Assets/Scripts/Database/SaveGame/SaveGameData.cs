@@ -192,7 +192,7 @@ namespace Assets.Scripts.Database.SaveGame
 
             this.League = league;
 
-            this.User = new User(100);
+            this.User = new User(GameConstants.STARTING_COINS);
             this.User.SetTeam(userTeam);
             this.User.SetPlayer(userPlayer);
 

@@ -17,7 +17,7 @@ namespace Assets.Scripts.Events.Handlers
 				{ "date", dateString}
 			});
 
-      PlayerPrefs.SetInt("user-games-played", 0);
+      PlayerPrefs.SetInt(Flows.CalendarFlow.GAMES_PLAYED_KEY, 0);
 		}
 
     private void OnApplicationPause(bool paused)
@@ -41,7 +41,7 @@ namespace Assets.Scripts.Events.Handlers
 
 		private void SendSessionEnd()
 		{
-			int gamesPlayed = PlayerPrefs.GetInt("user-games-played", 0);
+			int gamesPlayed = PlayerPrefs.GetInt(Flows.CalendarFlow.GAMES_PLAYED_KEY, 0);
 
 			Analytics.CustomEvent("session-ended", new System.Collections.Generic.Dictionary<string, object>
 			{

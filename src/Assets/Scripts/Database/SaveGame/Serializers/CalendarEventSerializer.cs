@@ -12,7 +12,7 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 				ID = model.ID,
 				When = model.When,
 				EventType = model.EventType,
-				CalendarID = model.Calendar != null ? (int?)model.Calendar.ID : null
+				CalendarID = model.Calendar != null ? model.Calendar.ID : null
 			};
 		}
 

@@ -10,13 +10,13 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 		{
 			return new FixtureDatabaseEntity() {
 				ID = model.ID,
-				CalendarEventID = model.CalendarEvent != null ? (int?)model.CalendarEvent.ID : null,
-				HomeTeamID = model.HomeTeam != null ? (int?)model.HomeTeam.ID : null,
-				AwayTeamID = model.AwayTeam != null ? (int?)model.AwayTeam.ID : null,
+				CalendarEventID = model.CalendarEvent != null ? model.CalendarEvent.ID : null,
+				HomeTeamID = model.HomeTeam != null ? model.HomeTeam.ID : null,
+				AwayTeamID = model.AwayTeam != null ? model.AwayTeam.ID : null,
 				HomeGoals = model.HomeGoals,
 				AwayGoals = model.AwayGoals,
 				HasBeenPlayed = model.HasBeenPlayed,
-				CompetitionID = model.Competition != null ? (int?)model.Competition.ID : null,
+				CompetitionID = model.Competition != null ? model.Competition.ID : null,
 				CompetitionType = (int)model.CompetitionType
 			};
 		}

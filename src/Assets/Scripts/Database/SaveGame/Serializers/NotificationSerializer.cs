@@ -10,7 +10,7 @@ namespace Assets.Scripts.Database.SaveGame.Serializers {
 				HasBeenRead = model.HasBeenRead,
 				Title = model.Title,
 				Body = model.Body,
-				PrimaryPlayerID = model.PrimaryPlayer != null ? (int?)model.PrimaryPlayer.ID : null,
+				PrimaryPlayerID = model.PrimaryPlayer != null ? model.PrimaryPlayer.ID : null,
 				Type = (int?)model.Type
 			};
 		}

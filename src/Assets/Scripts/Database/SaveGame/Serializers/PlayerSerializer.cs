@@ -10,13 +10,12 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 	{
 		public override Models.Player Convert(PlayerDatabaseEntity entity)
 		{
-			Models.Player m = new Models.Player(entity);
-			return m;
+			return new Models.Player(entity);
 		}
 
 		public override PlayerDatabaseEntity Convert(Models.Player model)
 		{
-			PlayerDatabaseEntity entity = new PlayerDatabaseEntity() {
+			return new PlayerDatabaseEntity() {
 				ID = model.ID,
 
 				LastName = model.LastName,
@@ -38,14 +37,12 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 				GoalkeepingXP = model.Stats["Goalkeeping"].XP,
 				TacklingXP = model.Stats["Tackling"].XP,
 				StaminaXP = model.Stats["Stamina"].XP,
-				TeamID = model.Team != null ? (int?)model.Team.ID : null,
+				TeamID = model.Team != null ? model.Team.ID : null,
 				FaceData = model.FaceData.ToString(),
 				MajorTraits = model.MajorTraits.Select(t => t.ID).ToCSV(),
 				MinorTraits = model.MinorTraits.Select(t => t.ID).ToCSV(),
 				SuspensionDaysLeft = model.SuspensionMatchesLeft
 			};
-
-			return entity;
 		}
 	}
 

@@ -9,9 +9,9 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 			return new RecruitmentAdResponseDatabaseEntity() {
 				ID = model.ID,
 				DaysLeft = model.DaysLeft,
-				PlayerID = model.Player != null ? (int?)model.Player.ID : null,
+				PlayerID = model.Player != null ? model.Player.ID : null,
 				StartDate = model.StartDate,
-				AdID = model.Ad != null ? (int?)model.Ad.ID : null,
+				AdID = model.Ad != null ? model.Ad.ID : null,
 				Cost = model.Cost,
 				LowerOverallRating = model.LowerOverallRating,
 				UpperOverallRating = model.UpperOverallRating,

@@ -23,7 +23,7 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 		public override Dictionary<TModel, IDatabaseEntity> DeserializeAll(SQLiteConnection db, bool loadOrCreate = false)
 		{
 			Func<TDatabaseEntity, TModel> selector = entity => Convert(entity);
-			Func<TDatabaseEntity, IDatabaseEntity> convert = entity => (IDatabaseEntity)entity;
+			Func<TDatabaseEntity, IDatabaseEntity> convert = entity => entity;
 
 			var unrefinedModels = db.Table<TDatabaseEntity>();
 

@@ -12,7 +12,7 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 			return new TeamDatabaseEntity() {
 				ID = model.ID,
 				Name = model.Name,
-				DivisionID = model.Division != null ? (int?)model.Division.ID : null,
+				DivisionID = model.Division != null ? model.Division.ID : null,
 				PrimaryColor = RandomUtils.ColorToHex(model.PrimaryColor),
 				SecondaryColor = RandomUtils.ColorToHex(model.SecondaryColor)
 			};

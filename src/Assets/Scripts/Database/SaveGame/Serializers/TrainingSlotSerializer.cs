@@ -9,8 +9,8 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 		{
 			return new TrainingSlotDatabaseEntity() {
 				ID = model.ID,
-				PlayerID = model.Player != null ? (int?)model.Player.ID : null,
-				UpgradeID = model.Upgrade != null ? (int?)model.Upgrade.ID : null,
+				PlayerID = model.Player != null ? model.Player.ID : null,
+				UpgradeID = model.Upgrade != null ? model.Upgrade.ID : null,
 				Stat = model.Stat,
 				SlotIndex = model.SlotIndex
 			};

@@ -45,7 +45,7 @@ namespace Assets.Scripts.Database.SaveGame.Serializers
 
 			foreach (string flag in splitFlags)
 			{
-				flags.Add(flag.ToString());
+				flags.Add(flag);
 			}
 
 			User user = new User(entity.Coins)
