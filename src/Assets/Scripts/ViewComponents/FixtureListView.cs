@@ -20,8 +20,7 @@ namespace Assets.Scripts.ViewComponents
 
         public void Setup(DateTime currentDate)
         {
-            SaveGameData saveGameData = GenericSingleton<SaveGameData>.Instance;
-            Models.Calendar.Calendar calendar = saveGameData.Calendar;
+            Models.Calendar.Calendar calendar = GenericSingleton<SaveGameData>.Instance.Calendar;
 
             foreach (var fixtureComponent in this.fixtureComponents)
             {

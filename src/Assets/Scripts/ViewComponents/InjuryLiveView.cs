@@ -48,13 +48,13 @@ public class InjuryLiveView : MonoBehaviour
 	{
 		var cost = 100;
 		var popup = new PopupViewController("Heal Injury", "Spend " + cost + " coins to remove all injuries on this player.", "Confirm", ()=> {
-			HandleHealUser(player);
+			HandleHealPlayer(player);
 		});
 
 		popup.ActivateCancel("Cancel", popup.Close);
 	}
 
-	private void HandleHealUser(Player player)
+	private void HandleHealPlayer(Player player)
 	{
 		var cost = 100;
 		var user = GenericSingleton<SaveGameData>.Instance.User;

@@ -20,7 +20,7 @@ namespace Assets.Scripts.ViewComponents.Common
 
         private void UpdateMuteState()
         {
-            int state = PlayerPrefs.GetInt("sound-state", 1);
+            int state = PlayerPrefs.GetInt(Config.GameConstants.SOUND_STATE_KEY, 1);
             source.mute = state == 0;
             Muted = source.mute;
         }

@@ -34,8 +34,7 @@ namespace Assets.Scripts.ViewComponents
 			}
 
 			gameObject.SetActive(true);
-			SaveGameData sgd = GenericSingleton<SaveGameData>.Instance;
-			Models.Calendar.Calendar calendar = sgd.Calendar;
+			Models.Calendar.Calendar calendar = GenericSingleton<SaveGameData>.Instance.Calendar;
 			Team oppositionTeam = fixture.GetUserOppositionTeam();
 			Division division = oppositionTeam.Division;
 

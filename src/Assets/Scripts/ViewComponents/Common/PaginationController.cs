@@ -52,10 +52,10 @@ namespace Assets.Scripts.ViewComponents.Common {
             dots.Clear();
 
             for (int i = 0; i < scroller.ItemSize; i++) {
-                var clonedText = Instantiate(dotPrefab);
-                clonedText.transform.SetParent(this.transform, false);
-                dots.Add(clonedText);
-                clonedText.color = (i == lastIndex) ? active : inactive;
+                var dot = Instantiate(dotPrefab);
+                dot.transform.SetParent(this.transform, false);
+                dots.Add(dot);
+                dot.color = (i == lastIndex) ? active : inactive;
             }
         }
     }

@@ -109,13 +109,13 @@ namespace Assets.Scripts.ViewComponents.Draggables {
 
         private void HandleDragTargetOnPointerExit(DragTarget dragTarget) {
             if (currentDraggable != null) {
-                var draggableFeedbackProvider = dragTarget.GetComponent<IDraggableLeftDragTargetFeedbackProvider>();
-                if (draggableFeedbackProvider != null) {
-                    draggableFeedbackProvider.OnDraggableLeftDragTarget(dragTarget, currentDraggable, true);
-                }
-                var dragTargetFeedbackProvider = currentDraggable.GetComponent<IDraggableLeftDragTargetFeedbackProvider>();
+                var dragTargetFeedbackProvider = dragTarget.GetComponent<IDraggableLeftDragTargetFeedbackProvider>();
                 if (dragTargetFeedbackProvider != null) {
                     dragTargetFeedbackProvider.OnDraggableLeftDragTarget(dragTarget, currentDraggable, true);
+                }
+                var draggableFeedbackProvider = currentDraggable.GetComponent<IDraggableLeftDragTargetFeedbackProvider>();
+                if (draggableFeedbackProvider != null) {
+                    draggableFeedbackProvider.OnDraggableLeftDragTarget(dragTarget, currentDraggable, true);
                 }
 
                 if (swapCandidate != null) {

@@ -77,9 +77,9 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
 			{ 
 				this.energyBar.ApplyStatValue(this.model.Player.Energy);
 			}
-            int injuries = 0;
-            this.model.MatchRecord.TryGetValue("goal", out injuries);
-            this.goalText.text = injuries.ToString();
+            int goals = 0;
+            this.model.MatchRecord.TryGetValue("goal", out goals);
+            this.goalText.text = goals.ToString();
             this.formText.text = "" + (this.model.FormLevel/10f);
             this.formText.color = GameConstants.GetValueBasedColor(this.model.FormLevel);
             this.yellowCard.SetActive(this.model.NumberOfBookings > 0);

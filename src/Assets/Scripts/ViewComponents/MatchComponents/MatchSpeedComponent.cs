@@ -110,10 +110,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
             }
             if (!paused)
             {
-                var dt = Time.deltaTime;
-
-                var rt = remainingMatchTickTime;
-                rt += dt;
+                var rt = remainingMatchTickTime + Time.deltaTime;
                 var timePerMatchTick = 1f / currentMatchSpeed;
                 var refreshedTime = 0f;
                 for (var timePassed = timePerMatchTick; timePassed < rt; timePassed += timePerMatchTick)
@@ -184,9 +181,9 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
             cinematicDelayCompleteCallback = callback;
             cinematicDelayEnabled = true;
 
-            var newSpeed = (CurrentSpeed == MatchSpeed.Normal) ? 1.0f : 0.5f;
+            var delayScale = (CurrentSpeed == MatchSpeed.Normal) ? 1.0f : 0.5f;
 
-            cinematicDelayRemaining = delay * newSpeed;
+            cinematicDelayRemaining = delay * delayScale;
 
             foreach (var component in disableDuringDelay)
             {

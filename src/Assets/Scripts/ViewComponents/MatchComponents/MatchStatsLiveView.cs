@@ -76,7 +76,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
             var total = possesionA + possesionB;
             if (total == 0)
                 return 50f;
-            return (float)possesionA / (float)total * 100f;
+            return (float)possesionA / total * 100f;
         }
 
         private int Shots(MatchTeam team)

@@ -174,8 +174,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
 
             Panel.SetActive(true);
 
-            var text = summary.Text;
-            var splits = text.Split('|');
+            var splits = summary.Text.Split('|');
             var len = splits.Length;
             this.Text.text = splits.FirstOrDefault() ?? string.Empty;
             this.Text.color = summary.Color;
@@ -253,7 +252,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
                 this.Text.color = summary.Color;
                 UpdateSubSummaries(text, summary.Color);
                 
-                speed.Delay(2.0f * delayModifier, () =>
+                speed.Delay(DRAMA_DELAY * delayModifier, () =>
                         {
                             linesRemaining--;
                             NextLine(linesRemaining, summary);

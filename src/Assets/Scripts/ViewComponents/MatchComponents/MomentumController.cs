@@ -1,3 +1,4 @@
+using Assets.Scripts.Models.Match;
 using Assets.Scripts.Models.Match.Events;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,8 +14,8 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
 
         public override void HandleMatchEvent(MatchEvent evt)
         {
-            homeMomentum.fillAmount = MainMatch.HomeTeam.Momentum/100f;
-            awayMomentum.fillAmount = MainMatch.AwayTeam.Momentum/100f;
+            homeMomentum.fillAmount = MainMatch.HomeTeam.Momentum/(float)MatchTeam.MAX_MOMENTUM;
+            awayMomentum.fillAmount = MainMatch.AwayTeam.Momentum/(float)MatchTeam.MAX_MOMENTUM;
         }
 
     }

@@ -13,7 +13,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
         [SerializeField]
         Image ballIcon;
 
-        int prevPhaseValue = 2;
+        int prevPhaseValue = (int)Models.Match.Position.Midfield;
 
         public override void Init()
         {

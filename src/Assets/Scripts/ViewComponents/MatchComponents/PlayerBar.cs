@@ -19,11 +19,11 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
 
             playerInfos = GetComponentsInChildren<LiveMatchPlayerInfo>();
 
-            var homeTeam = MainMatch.HomeTeam.Team.IsUserTeam ? MainMatch.HomeTeam : MainMatch.AwayTeam;
-            var awayTeam = MainMatch.HomeTeam.Team.IsUserTeam ? MainMatch.AwayTeam : MainMatch.HomeTeam;
-            model = useUserTeam ? homeTeam : awayTeam;
+            var userTeam = MainMatch.HomeTeam.Team.IsUserTeam ? MainMatch.HomeTeam : MainMatch.AwayTeam;
+            var opponentTeam = MainMatch.HomeTeam.Team.IsUserTeam ? MainMatch.AwayTeam : MainMatch.HomeTeam;
+            model = useUserTeam ? userTeam : opponentTeam;
 
-            Refresh(useUserTeam ? homeTeam : awayTeam);
+            Refresh(useUserTeam ? userTeam : opponentTeam);
             model.OnTeamUpdated += Refresh;
 
         }
@@ -42,8 +42,8 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
             if (!isActiveAndEnabled || team == null) return;
 
             var list = team.PlayersOnField.OrderBy(p => p.Position).ToList();
-            var clistl = team.AllPlayers.Values.Where(p => !p.Player.IsEligible()).ToArray();
-            foreach (var p in clistl)
+            var ineligiblePlayers = team.AllPlayers.Values.Where(p => !p.Player.IsEligible()).ToArray();
+            foreach (var p in ineligiblePlayers)
             {
                 if (list.Count() < playerInfos.Length)
                 {

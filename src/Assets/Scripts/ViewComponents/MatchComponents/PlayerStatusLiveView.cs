@@ -36,8 +36,8 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
             }
 
             playerStatusViews = new List<PlayerStatusView>();
-            var homeTeam = MainMatch.HomeTeam.Team.IsUserTeam ? MainMatch.HomeTeam : MainMatch.AwayTeam;
-            foreach (var v in homeTeam.AllPlayers.Values)
+            var userTeam = MainMatch.HomeTeam.Team.IsUserTeam ? MainMatch.HomeTeam : MainMatch.AwayTeam;
+            foreach (var v in userTeam.AllPlayers.Values)
             {
                 var itemView = Instantiate(playerStatusItemPrefab);
                 itemView.Setup(v);
@@ -50,7 +50,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents
 
         }
 
-        private void OnBanterGiven(int banterLevel, MatchPlayer matchPlayer)
+        private void OnBanterGiven(int banterType, MatchPlayer matchPlayer)
         {
             teamStats.Banter++;
         }

@@ -95,10 +95,9 @@ namespace Assets.Scripts.ViewComponents.Training
             var selectedPlayers =
                 save.TrainingSlots.AllModels.Select(s => s.Player).ToList();
             var playerSelector = new PlayerPoolViewController(team, 1, 1, selectedPlayers);
-            playerSelector.OnConfirmed += playerIDs =>
+            playerSelector.OnConfirmed += players =>
             {
-                var playerModel = playerIDs[0];
-                trainingSlotModel.Player = playerModel;
+                trainingSlotModel.Player = players[0];
                 Refresh();
                 playerSelector.Close();
             };

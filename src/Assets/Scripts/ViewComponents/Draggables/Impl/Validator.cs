@@ -30,8 +30,7 @@ namespace Assets.Scripts.ViewComponents.Draggables.Impl {
         }
 
         public Draggable GetSwapCandidate(DragTarget target, Draggable draggable) {
-            var childDraggable = GetComponentInChildren<Draggable>();
-            return childDraggable;
+            return GetComponentInChildren<Draggable>();
         }
 
         public void OnDraggableEnteredDragTarget(DragTarget target, Draggable draggable, bool willAccept) {

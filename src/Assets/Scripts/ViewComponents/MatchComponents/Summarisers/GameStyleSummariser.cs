@@ -57,8 +57,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 
         private List<Observation> GetPossibleSummaries()
         {
-            List<Observation> viable = observations.Where(o => o.IsAmountReached && !cooldowns.IsOnCooldown(o)).ToList();
-            return viable;
+            return observations.Where(o => o.IsAmountReached && !cooldowns.IsOnCooldown(o)).ToList();
         }
 
         public override bool CanSummarise()

@@ -50,8 +50,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
         {
             if (eventWeights.ContainsKey(evt.EventType))
             {
-                var balanceValue = eventWeights[evt.EventType];
-                balance[evt.PrimaryPlayer.Team] += balanceValue;
+                balance[evt.PrimaryPlayer.Team] += eventWeights[evt.EventType];
             }
         }
 

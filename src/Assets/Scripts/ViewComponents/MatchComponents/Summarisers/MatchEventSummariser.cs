@@ -94,7 +94,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
         private void HandlePassEvent(MatchEvent evt)
         {
 
-            string eventType = "match_event_" + evt.EventType;
+            string key = "match_event_" + evt.EventType;
             var evtArgs = evt.Args;
 
             bool isSuccess = true;
@@ -106,11 +106,11 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
             if (isSuccess)
             {
                 var eventOwner = evt.PrimaryPlayer;
-                string names = eventOwner.Player.FirstName;
+                string passerName = eventOwner.Player.FirstName;
                 var passedTo = eventOwner.Team.PlayersOnField.Where(x => x != eventOwner).Random();
                 string passedToName = passedTo.Player.FirstName;
 
-                string text = MatchTextProvider.Instance.GetText(eventType, names, passedToName);
+                string text = MatchTextProvider.Instance.GetText(key, passerName, passedToName);
                 Summary s = new Summary
                 {
                     Event = evt,
@@ -125,7 +125,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
         private void HandleImportantEvent(MatchEvent evt)
         {
 
-            string eventType = "match_event_" + evt.EventType;
+            string key = "match_event_" + evt.EventType;
             var evtArgs = evt.Args;
 
             bool isSuccess = true;
@@ -136,7 +136,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 
             if (isSuccess)
             {
-                string text = GetText(eventType, evt);
+                string text = GetText(key, evt);
                 Summary s = new Summary
                 {
                     Event = evt,
@@ -151,7 +151,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
         private void HandleUnimportantEvent(MatchEvent evt)
         {
 
-            string eventType = "match_event_" + evt.EventType;
+            string key = "match_event_" + evt.EventType;
 
             bool isSuccess = true;
             var evtArgs = evt.Args;
@@ -160,7 +160,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
                 isSuccess = ((ProcessableMatchEventArgs)evtArgs).Success;
             }
 
-            string text = GetText(eventType, evt);
+            string text = GetText(key, evt);
 
             if (isSuccess)
             {
@@ -200,8 +200,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
             var otherPlayer = otherTeam.PlayersOnField.Random();
             string otherPlayerName = otherPlayer.Player.FirstName;
 
-            string text = MatchTextProvider.Instance.GetText(id, name, otherPlayerName, ownTeamName, otherTeamName);
-            return text;
+            return MatchTextProvider.Instance.GetText(id, name, otherPlayerName, ownTeamName, otherTeamName);
 
         }
 

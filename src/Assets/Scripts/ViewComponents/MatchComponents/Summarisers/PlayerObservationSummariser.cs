@@ -35,13 +35,13 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 				List<Observation> observations = new List<Observation>();
 				observations.AddRange(new Observation[]
 				{
-					Observation.Success("pass", 4, "good_passing_observation"),
-					Observation.Success("dribble", 4, "good_dribbling_observation"),
-					Observation.Fails(new string[] { "pass", "dribble" }, 4, "giving_ball_away_observation"),
-					Observation.Fail("shoot", 4, "poor_shooting_observation"),
-					Observation.Success("shoot", 4, "good_shooting_observation"),
-					Observation.Success("tackle", 4, "good_tackling_observation"),
-					Observation.Fail("tackle", 4, "poor_tackling_observation"),
+					Observation.Success("pass", EVENT_COUNT, "good_passing_observation"),
+					Observation.Success("dribble", EVENT_COUNT, "good_dribbling_observation"),
+					Observation.Fails(new string[] { "pass", "dribble" }, EVENT_COUNT, "giving_ball_away_observation"),
+					Observation.Fail("shoot", EVENT_COUNT, "poor_shooting_observation"),
+					Observation.Success("shoot", EVENT_COUNT, "good_shooting_observation"),
+					Observation.Success("tackle", EVENT_COUNT, "good_tackling_observation"),
+					Observation.Fail("tackle", EVENT_COUNT, "poor_tackling_observation"),
 				});
 
 				observationsByPlayer.Add(player, observations);

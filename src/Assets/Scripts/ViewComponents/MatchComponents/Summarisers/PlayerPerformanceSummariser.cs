@@ -56,8 +56,7 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 		{
 			if (match.MatchSecondsPassed >= MIN_SECONDS_BEFORE_CAN_SUMMARISE)
 			{
-				Dictionary<MatchPlayer, string> summaries = GetSummarisablePlayers();
-				return summaries.Count > 0;
+				return GetSummarisablePlayers().Count > 0;
 			}
 			return false;
 		}

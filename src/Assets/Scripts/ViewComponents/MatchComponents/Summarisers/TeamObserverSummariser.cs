@@ -33,9 +33,9 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 				List<Observation> observations = new List<Observation>();
 				observations.AddRange(new Observation[]
 				{
-					Observation.Success("pass", 4, "team_good_passing_observation"),
-					Observation.Fail("pass", 4, "team_poor_passing_observation"),
-					Observation.Success(new string[]{"tackle", "interception" }, 4, "team_getting_stuck_in_observation")
+					Observation.Success("pass", EVENT_COUNT, "team_good_passing_observation"),
+					Observation.Fail("pass", EVENT_COUNT, "team_poor_passing_observation"),
+					Observation.Success(new string[]{"tackle", "interception" }, EVENT_COUNT, "team_getting_stuck_in_observation")
 				});
 
 				observationsByTeam.Add(team, observations);
@@ -74,13 +74,13 @@ namespace Assets.Scripts.ViewComponents.MatchComponents.Summarisers
 		{
 			Dictionary<MatchTeam, List<Observation>> summaries = new Dictionary<MatchTeam, List<Observation>>();
 
-			List<MatchTeam> shuffledPlayers = observationsByTeam.Keys.ToList().Shuffle();
-			foreach (MatchTeam player in shuffledPlayers)
+			List<MatchTeam> shuffledTeams = observationsByTeam.Keys.ToList().Shuffle();
+			foreach (MatchTeam team in shuffledTeams)
 			{
-				List<Observation> possible = observationsByTeam[player].Where(o => o.IsAmountReached && !cooldowns.IsOnCooldown(o)).ToList();
+				List<Observation> possible = observationsByTeam[team].Where(o => o.IsAmountReached && !cooldowns.IsOnCooldown(o)).ToList();
 				if (possible.Count > 0)
 				{
-					summaries[player] = possible;
+					summaries[team] = possible;
 				}
 			}
 
