@@ -138,7 +138,7 @@ namespace Assets.Scripts.Flows
         {
             
             matchSim = new MatchSimulatorController(mainMatchConfig, CreateOtherMatchConfigs());
-            matchSim.HandleMatchesEnded += HandleMatchesEnded;
+            matchSim.OnMatchesEnded += HandleMatchesEnded;
 
             preMatch.Close();
         }

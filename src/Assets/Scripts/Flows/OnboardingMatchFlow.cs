@@ -94,7 +94,7 @@ namespace Assets.Scripts.Flows
 		{
 			this.preMatch.Close();
 			var matchSimulation = new MatchSimulatorController(this.userMatchConfig);
-			matchSimulation.HandleMatchesEnded += HandleMatchesEnded;
+			matchSimulation.OnMatchesEnded += HandleMatchesEnded;
 			helpTextIndex=0;
 			if(matchHelpTextList.Count>0)
 			{

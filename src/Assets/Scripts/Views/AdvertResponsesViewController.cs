@@ -27,11 +27,11 @@ namespace Assets.Scripts.Views
                     continue;
                 }
 
-                RecruitmentAdResponseComponent responsePrefab = UnityEngine.Object.Instantiate(View.responsePrefab);
-                responsePrefab.Setup(response, save.User.Team.IsFull);
-                responsePrefab.OnSignPlayerRequested += OnSignPlayerRequested;
-                responseGameObjects.Add(response, responsePrefab.gameObject);
-                responsePrefab.transform.SetParent(View.listContainer, false);
+                RecruitmentAdResponseComponent row = UnityEngine.Object.Instantiate(View.responsePrefab);
+                row.Setup(response, save.User.Team.IsFull);
+                row.OnSignPlayerRequested += OnSignPlayerRequested;
+                responseGameObjects.Add(response, row.gameObject);
+                row.transform.SetParent(View.listContainer, false);
             }
         }
 

@@ -62,8 +62,7 @@ namespace Assets.Scripts.Views
         {
             var date = calendar.CurrentDay.AddDays(dayNumber);
             day.dayText.text = date.DayOfWeek.ToString();
-            string formattedDate = date.ToString("MMM", CultureInfo.InvariantCulture);
-            day.monthText.text = formattedDate;
+            day.monthText.text = date.ToString("MMM", CultureInfo.InvariantCulture);
             day.dayNumberText.text = string.Empty + date.Day;
             var todaysEvents = calendar.Events.Where(e => e.When.Date == date.Date).ToList();
             var fixture = todaysEvents.FirstOrDefault(e => e.EventType == "match" && ((Fixture)e.CalendarEventArgs).InvolvesUser);

@@ -22,7 +22,6 @@ namespace Assets.Scripts.Views
         {
             occupations =
                 ContentGenerator.Instance.GetOccupations()
-                    .Where(x => true)
                     .Select(x => x.Name)
                     .ToList();
 

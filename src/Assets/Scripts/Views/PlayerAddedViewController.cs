@@ -13,9 +13,9 @@ namespace Assets.Scripts.Views
             View.close.onClick.AddListener(Close);
             View.playerCard.SetUp(player);
 
-            var playerAddedMessage = GenericSingleton<Database.ContentGenerator>.Instance.GetGameText()
+            var playerAddedMessages = GenericSingleton<Database.ContentGenerator>.Instance.GetGameText()
                                              .Where(x => x.Type == "player_signed");
-            var message = CollectionRandomizer.Random(playerAddedMessage);
+            var message = CollectionRandomizer.Random(playerAddedMessages);
             var body = message.Body.Replace("PLAYER_NAME", player.FirstName);
 
             var notification = new Notification

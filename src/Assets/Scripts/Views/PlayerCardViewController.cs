@@ -54,12 +54,12 @@ namespace Assets.Scripts.Views
                 traitView.SetTrait(trait);
                 traitView.transform.SetParent(View.traitContainer, false);
             }
-            View.release.gameObject.SetActive(player.Team.Players.Count > 5);
+            View.release.gameObject.SetActive(player.Team.Players.Count > Team.MIN_PLAYER_COUNT);
 
             if (SaveGameData.Instance.User != null)
             {
                 var currPlayer = SaveGameData.Instance.User.Player;
-                View.release.gameObject.SetActive(player.Team.Players.Count > 5 && currPlayer != null && currPlayer != player);
+                View.release.gameObject.SetActive(player.Team.Players.Count > Team.MIN_PLAYER_COUNT && currPlayer != null && currPlayer != player);
             }
             View.close.onClick.AddListener(this.Close);
 
@@ -108,9 +108,9 @@ namespace Assets.Scripts.Views
 
         private void EmptyContainer(Transform parent)
         {
-            foreach (var child in parent)
+            foreach (Transform child in parent)
             {
-                MonoBehaviour.DestroyObject((child as Transform).gameObject);
+                MonoBehaviour.DestroyObject(child.gameObject);
             }
         }
 
@@ -124,7 +124,6 @@ namespace Assets.Scripts.Views
 
         private void RefreshBasicInfo()
         {
-            var energyPerc = (int)model.Energy;
             View.energy.ApplyStatValue(model.Energy);
             View.nameText.text = model.ToString();
             View.ageText.text = model.Age.ToString();

@@ -35,13 +35,13 @@ namespace Assets.Scripts.Views
 
         private void HandleLeftClicked()
         {
-            playerIndex = Mathf.Clamp(playerIndex -= 1, 0, players.Count - 1);
+            playerIndex = Mathf.Clamp(playerIndex - 1, 0, players.Count - 1);
             UpdateView();
         }
 
         private void HandleRightClicked()
         {
-            playerIndex = Mathf.Clamp(playerIndex += 1, 0, players.Count - 1);
+            playerIndex = Mathf.Clamp(playerIndex + 1, 0, players.Count - 1);
             UpdateView();
         }
 

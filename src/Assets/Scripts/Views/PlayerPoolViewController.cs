@@ -67,10 +67,10 @@ namespace Assets.Scripts.Views
                     if (!player.IsEligible())
                         continue;
 
-                    var bestRatingTmp = player.OverallRating / 100f * player.Energy;
-                    if (bestRatingTmp >= bestRating)
+                    var rating = player.OverallRating / 100f * player.Energy;
+                    if (rating >= bestRating)
                     {
-                        bestRating = bestRatingTmp;
+                        bestRating = rating;
                         bestPlayer = player;
                         element = selectableElements[player];
                     }

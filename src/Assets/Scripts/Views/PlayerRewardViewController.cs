@@ -51,12 +51,12 @@ namespace Assets.Scripts.Views
             SaveGameData.Instance.AddModel(this.playerReward);
             SaveGameData.Instance.Save();
             new PlayerAddedViewController(this.playerReward);
-            var challenge = RewardHelper.IncreaseRewardLevel();
+            var nextReward = RewardHelper.IncreaseRewardLevel();
             foreach (Transform child in View.challenegesContainer.transform)
             {
                 MonoBehaviour.Destroy(child.gameObject);
             }
-            SetupChallenges(challenge.Key, challenge.Value);
+            SetupChallenges(nextReward.Key, nextReward.Value);
             
         }
 

@@ -46,21 +46,10 @@ public class SeasonSummaryViewController : BaseViewController<SeasonSummaryView>
         wasRelegated = bottomTeams.Contains(userTeam);
         wasPromoted = topTeams.Contains(userTeam) && division.Tier > 1;
         hasWonLeague = leaguePosition == 1;
-        gameOver = wasRelegated && division.Tier == 4;
+        gameOver = wasRelegated && division.Tier == GameConstants.DIVISION_COUNT;
 
 
         var reward = this.GetReward();
-
-        var fixtures = division.Fixtures.Where(f => f.InvolvesUser);
-        var scoreLine = fixtures.OrderBy(f =>
-        {
-            var home = f.HomeTeam == userTeam ? f.HomeGoals : f.AwayGoals;
-            var away = f.HomeTeam == userTeam ? f.AwayGoals : f.HomeGoals;
-            return home - away;
-        });
-
-        var worst = scoreLine.LastOrDefault();
-        var best = scoreLine.FirstOrDefault();
 
         View.icons.Clear();
         View.icons.Activate(this.GetLeaguePositionIcon());
@@ -107,7 +96,7 @@ public class SeasonSummaryViewController : BaseViewController<SeasonSummaryView>
     public int GetReward()
     {
         var baseReward = GameConstants.LEAGUE_POSITION_REWARDS[leaguePosition - 1];
-        return baseReward *= GameConstants.LEAGUE_POSITION_REWARDS_DIVISION_SCALE[division.Tier - 1];
+        return baseReward * GameConstants.LEAGUE_POSITION_REWARDS_DIVISION_SCALE[division.Tier - 1];
     }
 
     protected override string ViewResourcePath

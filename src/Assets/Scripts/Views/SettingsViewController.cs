@@ -14,7 +14,7 @@ namespace Assets.Scripts.Views {
             View.close.onClick.AddListener(Close);
             View.restart.onClick.AddListener(HandleRestartGameClicked);
 
-            this.soundState = PlayerPrefs.GetInt("sound-state", 1);
+            this.soundState = PlayerPrefs.GetInt(Config.GameConstants.SOUND_STATE_KEY, 1);
             View.soundImage.sprite = soundState == 1 ? View.soundOn : View.soundOff;
             View.sound.onClick.AddListener(HandleSoundClicked);
 
@@ -30,7 +30,7 @@ namespace Assets.Scripts.Views {
 
         private void HandleSoundClicked() {
             this.soundState = soundState == 0 ? 1 : 0;
-            PlayerPrefs.SetInt("sound-state", soundState);
+            PlayerPrefs.SetInt(Config.GameConstants.SOUND_STATE_KEY, soundState);
 
             AudioEventList.ChangeAudioSettings.Dispatch(new SoundSettingsParameters { channel = "BG", volume = soundState, enableAudio = soundState == 1 });
             AudioEventList.ChangeAudioSettings.Dispatch(new SoundSettingsParameters { channel = "SFX", volume = soundState, enableAudio = soundState == 1 });

@@ -21,10 +21,8 @@ namespace Assets.Scripts.Views {
             View.infoButton.onClick.AddListener(HandleInfoClicked);
 
             foreach (var player in team.Players) {
-                Player currentPlayer = player;
-
                 var playerItem = UnityEngine.Object.Instantiate(View.cardPrefab);
-                playerItem.SetUp(currentPlayer);
+                playerItem.SetUp(player);
                 playerItem.transform.SetParent(View.parentContainer, false);
 
                 playerItem.OnPressed += (playerObject, element) => {

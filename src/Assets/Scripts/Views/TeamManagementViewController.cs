@@ -207,12 +207,12 @@ namespace Assets.Scripts.Views
                 .SelectMany(d => d.PlayersAttached)
                 .ToList();
 
-            List<MatchPlayer> matchPlayersInSelectedPosition
+            List<MatchPlayer> placedMatchPlayers
                 = draggedPlayerComponents
                 .Select(d => d.GetComponent<SelectablePlayer>().Player)
                 .ToList();
 
-            bool exceedsAllowed = matchPlayersInSelectedPosition.Count == numberOfPlayersAllowed;
+            bool exceedsAllowed = placedMatchPlayers.Count == numberOfPlayersAllowed;
 
             if (exceedsAllowed)
             {
@@ -237,15 +237,15 @@ namespace Assets.Scripts.Views
                     .SelectMany(d => d.PlayersAttached)
                     .ToList();
 
-            List<MatchPlayer> matchPlayersInSelectedPosition
+            List<MatchPlayer> placedMatchPlayers
                 = draggedPlayerComponents
                     .Select(d => d.GetComponent<SelectablePlayer>().Player)
                     .ToList();
             
-            int redCarded = team.AllPlayers.Values.Where(x => x.IsEligible()).Count() - numberOfPlayersAllowed;
-            int MaxPlayers = redCarded < 0 ? numberOfPlayersAllowed + redCarded : numberOfPlayersAllowed;
+            int eligibleSurplus = team.AllPlayers.Values.Where(x => x.IsEligible()).Count() - numberOfPlayersAllowed;
+            int maxPlayers = eligibleSurplus < 0 ? numberOfPlayersAllowed + eligibleSurplus : numberOfPlayersAllowed;
 
-            bool exceedsAllowed = matchPlayersInSelectedPosition.Count == MaxPlayers;
+            bool isFull = placedMatchPlayers.Count == maxPlayers;
 
             if(selectablePlayer != null)
             {
@@ -259,13 +259,13 @@ namespace Assets.Scripts.Views
             }
 
 
-            isValid = isValid && exceedsAllowed;
+            isValid = isValid && isFull;
 
             bool hasGoalkeeper = playerPositions.Any(p => p.Position == Position.Goalkeeper && p.PlayersAttached.Count == 1);
 
             isValid = isValid && hasGoalkeeper;
 
-            foreach (var matchPlayer in matchPlayersInSelectedPosition)
+            foreach (var matchPlayer in placedMatchPlayers)
             {
                 isValid = isValid && matchPlayer.IsEligible();
             }

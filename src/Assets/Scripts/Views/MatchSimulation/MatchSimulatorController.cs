@@ -12,7 +12,7 @@ namespace Assets.Scripts.Views
 {
     public class MatchSimulatorController : BaseViewController<MatchSimulatorView>
     {
-        public event Action<MatchModel[]> HandleMatchesEnded;
+        public event Action<MatchModel[]> OnMatchesEnded;
 
         private MatchModel mainMatch;
         private MatchModel[] otherMatches;
@@ -46,11 +46,11 @@ namespace Assets.Scripts.Views
             var controller = new EndOfMatchController(mainMatch);
             controller.OnClose += () => {
                 Close();
-                if (HandleMatchesEnded != null) {
-                    List<MatchModel> arr = new List<MatchModel>();
-                    arr.Add(mainMatch);
-                    arr.AddRange(otherMatches);
-                    HandleMatchesEnded(arr.ToArray());
+                if (OnMatchesEnded != null) {
+                    List<MatchModel> allMatches = new List<MatchModel>();
+                    allMatches.Add(mainMatch);
+                    allMatches.AddRange(otherMatches);
+                    OnMatchesEnded(allMatches.ToArray());
                 }
             };
         }

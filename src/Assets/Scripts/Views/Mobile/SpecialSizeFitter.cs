@@ -12,8 +12,8 @@ namespace Assets.Scripts.Views.Mobile
             var self = (RectTransform)transform;
             var targetSize = target.sizeDelta;
             var cachedSize = self.sizeDelta;
-            var cachedX = cachedSize.x - targetSize.x;
-            var margin = cachedX / 2;
+            var extraWidth = cachedSize.x - targetSize.x;
+            var margin = extraWidth / 2;
 
             cachedSize.y = targetSize.y;
             if (autoCalculatePadding) {

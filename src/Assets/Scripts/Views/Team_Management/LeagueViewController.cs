@@ -21,11 +21,11 @@ namespace Assets.Scripts.Views
             View.close.onClick.AddListener(Close);
             View.torphies.onClick.AddListener(()=> 
             {
-                var sampleTeam = GenericSingleton<SaveGameData>.Instance.User.Team;
-                var controller = new TrophiesViewController(sampleTeam);
+                var userTeam = GenericSingleton<SaveGameData>.Instance.User.Team;
+                var controller = new TrophiesViewController(userTeam);
             });
             View.viewFixtures.onClick.AddListener(() => {
-                var division = (Division)league.Divisions[View.pagination.CurrentIndex];
+                var division = league.Divisions[View.pagination.CurrentIndex];
                 var controller = new LeagueFixturesController(division);
             });        
         }
