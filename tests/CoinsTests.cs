@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>J13, J15-J18, J23, J24: coins, shop, recruitment, rewards and adverts, from the calendar hub through the player.</summary>
+	/// <summary>Coins, shop, recruitment, rewards and adverts, from the calendar hub through the player.</summary>
 	public class CoinsTests
 	{
 		private static Game Hub()
@@ -202,7 +202,7 @@ namespace Tests
 		}
 	}
 
-	/// <summary>J24's paid path, which only a test's own approval gives: in-process, through the shop's IAP tab and its handlers.</summary>
+	/// <summary>The paid purchase path, which only a test's own approval gives: in-process, through the shop's IAP tab and its handlers.</summary>
 	[Collection("in-process")]
 	public class ApprovedPurchaseTests
 	{

@@ -120,7 +120,7 @@ namespace Tests
 			var home = Field(TeamGenerator.Generate(30, false));
 			var away = Field(TeamGenerator.Generate(30, false));
 			var config = MatchConfig.GetDefaultMatch(home, away, Assets.Scripts.Config.MatchType.Friendly);
-			Assert.Single(config.Observers.OfType<RefObserver>());   // twice, a foul tackle was judged twice
+			Assert.Single(config.Observers.OfType<RefObserver>());   // with two, each foul tackle would be judged twice
 
 			var match = new MatchModel(config);
 			var players = home.AllPlayers.Values.Concat(away.AllPlayers.Values).ToList();

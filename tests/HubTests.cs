@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>J10-J12, J14, J19, J22, J25: the hub's screens as a person uses them through the player.</summary>
+	/// <summary>The hub's screens as a person uses them through the player.</summary>
 	public class HubTests
 	{
 		private const string UserTeam = "(select TeamID from UserDatabaseEntity)";
@@ -140,7 +140,7 @@ namespace Tests
 				game.Do("click nextDayButton", "click extraButton", "click confirm");
 				while (game.Top == "MobileView") game.Do("click confirm");
 				game.Do("click squadButton");
-				string picked; // one of a name of his own, as the card shows the name
+				string picked; // a picked player whose name no team-mate shares, as the card is found by name
 				using (var save = game.Save())
 					picked = save.ExecuteScalar<string>("select ID from PlayerDatabaseEntity p where ',' || (select LastSelectedTeam from UserDatabaseEntity) || ',' like '%,' || ID || ',%' and ID != (select PlayerID from UserDatabaseEntity)"
 						+ " and (select count(*) from PlayerDatabaseEntity q where q.TeamID = p.TeamID and q.FirstName = p.FirstName and q.LastName = p.LastName) = 1");

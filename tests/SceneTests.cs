@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>J27-J30: the developer scenes, opened with --scene and used through the player.</summary>
+	/// <summary>The developer scenes, opened with --scene and used through the player.</summary>
 	public class SceneTests
 	{
 		/// <summary>The log (stderr) once it holds the text; it is read alongside the screen, so it may lag a moment.</summary>

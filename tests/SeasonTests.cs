@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>J7-J9, J20, J21: the season from the calendar hub, as a person plays it through the player.</summary>
+	/// <summary>The season from the calendar hub, as a person plays it through the player.</summary>
 	public class SeasonTests
 	{
 		private const string UserPlayers = "from PlayerDatabaseEntity where TeamID = (select TeamID from UserDatabaseEntity)";

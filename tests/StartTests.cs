@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>J1-J6 and J26: the game starts and a career is made, as a person plays it through the player.</summary>
+	/// <summary>The game starts and a career is made, as a person plays it through the player.</summary>
 	public class StartTests
 	{
 		private static void ToDetails(Game game) { game.Do("click nextButton"); }

@@ -60,8 +60,8 @@ namespace UnityEngine
 		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
 		public static implicit operator Color32(Color c)
 		{
-			Func<float, byte> b = v => (byte)Math.Round(Mathf.Clamp(v, 0f, 1f) * 255f);
-			return new Color32(b(c.r), b(c.g), b(c.b), b(c.a));
+			Func<float, byte> toByte = v => (byte)Math.Round(Mathf.Clamp(v, 0f, 1f) * 255f);
+			return new Color32(toByte(c.r), toByte(c.g), toByte(c.b), toByte(c.a));
 		}
 	}
 

@@ -46,7 +46,7 @@ namespace UnityEngine
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			var go = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
-			var clone = Cloner.Clone(go, map);
+			Cloner.Clone(go, map);
 			return map[original];
 		}
 
