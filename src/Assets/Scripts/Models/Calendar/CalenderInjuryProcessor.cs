@@ -20,7 +20,7 @@ namespace Assets.Scripts.Models.Calendar
             int probInjury = UnityEngine.Random.Range(0, MAX_RANGE_VALUE); //this is a % chance of an accumulated injury happening on this day
             int rndInjury = UnityEngine.Random.Range(RANGE_OFFSET, MAX_RANGE_VALUE + RANGE_OFFSET); //this is what represents the injury value
 
-            if (probInjury >= rndInjury && probInjury <= rndInjury)
+            if (probInjury == rndInjury)
             {
                 //THIS PLAYER HAS BEEN INJURED! APPLY THERAPY!               
                 Player selectedPlayer = team.Players.Where(x => x.IsEligible()).ToList().Random();
